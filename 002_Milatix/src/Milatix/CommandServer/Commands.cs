@@ -749,6 +749,23 @@ namespace Milatix.CommandServer
     }
 
     /// <summary>
+    /// 24 bytes. StatusType: 0 empty, 1 start, 2/3/8 busy, 4/5/6 completed.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct TECB_MESSAGE_DC_DEVICE_STATUS_INF
+    {
+        public byte DcDeviceID;
+        public byte StatusType;
+        public byte EraseType;
+        public byte IsIdeDevice;
+        public byte IsSataDevice;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
+        public byte[] Reserved;
+        public ulong TotalCapacity;
+        public ulong TotalXferLba;
+    }
+
+    /// <summary>
     /// 8 bytes, with EstRemTimeSec as a 32-bit count at offset 4.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]

@@ -48,7 +48,12 @@ namespace Milatix.CommandServer
         /// This shares 0xFEFE with PROCESS_MODE_CANCEL. A switch cannot list both as case labels,
         /// and ToString on that value may return either name.
         /// </summary>
-        PROCESS_MODE_MENU_CANCEL = 0xFEFE
+        PROCESS_MODE_MENU_CANCEL = 0xFEFE,
+
+        // RC_CMD1 / RC_CMD2 values of TECB_REMOTE_CONTROL_METACMD
+        RC_CMD1_PID_CONTROL_COMMAND = 2,
+        RC_CMD2_PROCESS_MODE_CHANNEL_CANCEL = PROCESS_MODE_CHANNEL_CANCEL,
+        RC_CMD2_PROCESS_MODE_FULL_ERASE = PROCESS_MODE_FULL_ERASE
     }
 
     /// <summary>
@@ -67,7 +72,20 @@ namespace Milatix.CommandServer
         LED_ALL_BLANK = 0,
         LED_RED = 1,
         LED_GREEN = 2,
-        LED_REDGREEN = 3
+        LED_REDGREEN = 3,
+        LED_STATE_IDLE = LED_ALL_BLANK,
+        LED_STATE_FAIL = LED_RED,
+        LED_STATE_PASS = LED_GREEN,
+        LED_STATE_BUSY = LED_REDGREEN
+    }
+
+    /// <summary>
+    /// Transfer type in the high nibble of a slot's errorCode.
+    /// </summary>
+    public enum EraseHdType : byte
+    {
+        Ide = 0x10,
+        SATA = 0x20
     }
 
     public enum SmartHealth : byte

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Concurrent;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using LanbeTra;
+using Milatix.CommandServer;
+using Xunit;
+
+namespace EraseManager.Tests
+{
+    public class MyServerTests : IDisposable
+    {
+        MyServer server = new MyServer();
+        TcpClient board = new TcpClient();
+        BlockingCollection<object> received = new BlockingCollection<object>();
+        ManualResetEventSlim created = new ManualResetEventSlim();
+
+        public MyServerTests()
+        {
+            int port = BoardFrames.FreePort();
+            server.OnCreateClient += (s, e) => created.Set();
+            server.OnReceivedMessageClient += (s, e) => received.Add(((Command)s).MetaData);
+            server.OnReceivedIntPtrClient += (s, e) => received.Add(Decode((Command)s));
+            server.OnReceivedUnknowClient += (s, e) => received.Add(((Command)s).MetaData);
+            Assert.True(server.Start("127.0.0.1", "", port));
+            for (int i = 0; !board.Connected; i++)
+            {
+                try { board.Connect("127.0.0.1", port); }
+                catch (SocketException) { if (i > 50) throw; Thread.Sleep(100); }
+            }
+        }
+
+        public void Dispose()
+        {
+            board.Close();
+            server.DisconnectServer();
+        }
+
+        // The pointer is valid only inside the handler, so the structure is read there.
+        static object Decode(Command cmd)
+        {
+            switch (cmd.CommandType)
+            {
+                case CommandType.IntPtrTECB_MESSAGE_CLIENT_INF:
+                    return Marshal.PtrToStructure(cmd.IntPtrData, typeof(TECB_MESSAGE_CLIENT_INF));
+                case CommandType.IntPtrTECB_MESSAGE_DC_DEVICE_SUMMARY_INF:
+                    return Marshal.PtrToStructure(cmd.IntPtrData, typeof(TECB_MESSAGE_DC_DEVICE_SUMMARY_INF));
+                case CommandType.IntPtrTECB_MESSAGE_DC_DEVICE_STATUS_INF:
+                    return Marshal.PtrToStructure(cmd.IntPtrData, typeof(TECB_MESSAGE_DC_DEVICE_STATUS_INF));
+            }
+            return cmd.CommandType;
+        }
+
+        object Next()
+        {
+            object o;
+            Assert.True(received.TryTake(out o, 5000), "nothing received");
+            return o;
+        }
+
+        byte[] Read(int count)
+        {
+            byte[] buffer = new byte[count];
+            board.ReceiveTimeout = 5000;
+            int n = 0;
+            while (n < count) n += board.GetStream().Read(buffer, n, count - n);
+            return buffer;
+        }
+
+        [Fact]
+        public void BoardConnectsAndGetsTheHandshakeText()
+        {
+            Assert.True(created.Wait(5000));
+            Assert.StartsWith("IMCR;", Encoding.ASCII.GetString(Read(5)));
+        }
+
+        [Fact]
+        public void BoardFramesRaiseCommandsWithDecodedValues()
+        {
+            NetworkStream s = board.GetStream();
+            s.Write(BoardFrames.ClientInfo("ECB-07"), 0, 24 + 72);
+            var client = (TECB_MESSAGE_CLIENT_INF)Next();
+            Assert.Equal("ECB-07", Encoding.ASCII.GetString(client.Descriptor).TrimEnd('\0'));
+            Assert.Equal(0x55, client.MacAddress[5]);
+
+            byte[] summary = BoardFrames.Summary(3, "ST3500412AS", "5VM1ABCD", "CC38", 976773168);
+            byte[] status = BoardFrames.Status(3, 2, 1, 976773168, 1000);
+            byte[] both = new byte[summary.Length + status.Length];
+            summary.CopyTo(both, 0);
+            status.CopyTo(both, summary.Length);
+            s.Write(both, 0, both.Length);   // two frames in one read are both parsed
+            var device = (TECB_MESSAGE_DC_DEVICE_SUMMARY_INF)Next();
+            Assert.Equal(3, device.DcDeviceID);
+            Assert.Equal("ST3500412AS", Encoding.ASCII.GetString(device.ModelName).TrimEnd('\0'));
+            Assert.Equal(976773168UL, device.PhyCapacity);
+            var state = (TECB_MESSAGE_DC_DEVICE_STATUS_INF)Next();
+            Assert.Equal(2, state.StatusType);
+            Assert.Equal(1000UL, state.TotalXferLba);
+
+            byte[] text = BoardFrames.Text("AM(0)(5)STARTTASK\r\n");
+            s.Write(text, 0, text.Length);
+            Assert.Equal("AM(0)(5)STARTTASK\r\n", Next());
+        }
+
+        [Fact]
+        public void UnknownFrameTypeIsSkippedWhole()
+        {
+            byte[] unknown = BoardFrames.Frame(0x1234, new byte[] { 0xAB, 0xCD });
+            byte[] text = BoardFrames.Text("AS(0)(1)\r\n");
+            byte[] both = new byte[unknown.Length + text.Length];
+            unknown.CopyTo(both, 0);
+            text.CopyTo(both, unknown.Length);
+            board.GetStream().Write(both, 0, both.Length);
+            object o = Next();
+            if (o is string && ((string)o).StartsWith("1234:"))
+            {
+                o = Next();   // reported as unknown together with the bytes after it
+            }
+            Assert.Equal("AS(0)(1)\r\n", o);
+        }
+    }
+}
