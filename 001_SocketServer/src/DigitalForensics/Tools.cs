@@ -5,6 +5,11 @@ using System.Security.Principal;
 
 namespace DigitalForensics
 {
+    public enum BytePrefixUnit
+    {
+        B, K, M, G, T, Ki, Mi, Gi, Ti
+    }
+
     public static class Tools
     {
         /// <summary>

@@ -497,6 +497,11 @@ namespace EraseManager
                 pSocketManagerForm.OnLogSetting += new System.EventHandler(SocketManager_OnLogSetting);           
                 pSocketManagerForm.OnGetSysInfo += new System.EventHandler(SocketManager_OnGetSysInfo);
                 pSocketManagerForm.OnDisconnectComport += new System.EventHandler(SocketManager_OnDisconnectComport);
+                pSocketManagerForm.OnReceivedMessageClient += new System.EventHandler(SocketManager_OnReceivedMessageClient);
+                pSocketManagerForm.OnReceivedMediaInfo += new System.EventHandler(SocketManager_OnReceivedMediaInfo);
+                pSocketManagerForm.OnReceivedMediaStatus += new System.EventHandler(SocketManager_OnReceivedMediaStatus);
+                pSocketManagerForm.OnReceivedMediaInit += new System.EventHandler(SocketManager_OnReceivedMediaInit);
+                pSocketManagerForm.OnReceivedMediaWait += new System.EventHandler(SocketManager_OnReceivedMediaWait);
 
                 // With no COM port present, the form is never shown, and OnFormClose drops the
                 // reference so the next click tries again.

@@ -8,6 +8,12 @@ using DigitalForensics;
 
 namespace LogInfoFormControls
 {
+    public enum SummaryItemType
+    {
+        StartDatetime,
+        EndDatetime
+    }
+
     /* Summary data */
     public class SummaryItem
     {

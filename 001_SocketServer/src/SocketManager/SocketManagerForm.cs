@@ -1453,8 +1453,8 @@ namespace SocketManager
         public LanbeTra.MyServer pServer;
         private ShareMemLib.ShareMemTool smTool = new ShareMemLib.ShareMemTool();
         private bool bInitShareMem = false;
-        private Socket_Server.MachineLed pMachineLed = new Socket_Server.MachineLed();
-        private Socket_Server.MachineMedia pMachineMedia = new Socket_Server.MachineMedia();
+        private Socket_Server.MachineLed pMachineLed = new Socket_Server.MachineLed(new TSOCKET_MESSAGE_CHANNEL_LED_INF());
+        private Socket_Server.MachineMedia pMachineMedia = new Socket_Server.MachineMedia(new MachineInfo());
         // control the procedure of submitting messages to avoid a crash with the .NET version
         private List<string[]> m_MessageArrayList = new List<string[]>();
         /// <summary>
@@ -1632,6 +1632,15 @@ namespace SocketManager
             btStartSocket.Tag = 1;
             lbSocketState.Text = "Stop";
             lbSocketState.ForeColor = Color.Red;
+            CreateServer();
+            for (int i = 0; i < pServer.IP4_Count; i++)
+            {
+                this.comboBoxSocketIP.Items.Add(pServer.GetServerIP(i));
+            }
+            if (this.comboBoxSocketIP.Items.Count > 0)
+            {
+                this.comboBoxSocketIP.SelectedIndex = 0;
+            }
 
             btConnectAccess.Tag = 1;
             lbAccessState.Text = "DisConnect";

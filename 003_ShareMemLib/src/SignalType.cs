@@ -1,0 +1,9 @@
+namespace ShareMemLib
+{
+    /// <summary>
+    /// Type of MachineInfo.signalFlag; no caller names a member.
+    /// </summary>
+    public enum SignalType : byte
+    {
+    }
+}
