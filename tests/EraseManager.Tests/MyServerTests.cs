@@ -34,8 +34,8 @@ namespace EraseManager.Tests
 
         public void Dispose()
         {
-            board.Close();
             server.DisconnectServer();
+            board.Close();
         }
 
         // The pointer is valid only inside the handler, so the structure is read there.

@@ -689,6 +689,14 @@ namespace EraseUnitForm
             this.comboBoxEraseMode.FormattingEnabled = true;
             this.comboBoxEraseMode.IntegralHeight = false;
             this.comboBoxEraseMode.ItemHeight = 20;
+            this.comboBoxEraseMode.Items.AddRange(new object[] {
+            "NORMAL",
+            "NSA",
+            "DOD",
+            "SECURITY",
+            "ENH_SECURITY",
+            "SECURITY_COMBO",
+            "SSD_SPECIAL"});
             this.comboBoxEraseMode.Location = new Point(37, 3);
             this.comboBoxEraseMode.Name = "comboBoxEraseMode";
             this.comboBoxEraseMode.Size = new Size(93, 20);

@@ -333,7 +333,8 @@ namespace LanbeTra
             {
                 return;
             }
-            foreach (ClientManager mngr in clients)
+            // A copy: each disconnect removes its client from the list on the receiver thread.
+            foreach (ClientManager mngr in clients.ToArray())
             {
                 mngr.Disconnect();
             }
