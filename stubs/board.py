@@ -7,6 +7,8 @@ then reports as a board does: client info (0x1003), board info (0x1031), and for
 status 1 (start), device summary (0x1091), status 2 with growing TotalXferLba and estimated time
 (0x1095), then status 6 (shown as Pass) or, for a bad slot, 5 (shown as Fail) part way; with text
 lines (0x1020) AM(b)(s)STARTTASK, AS(...), AM(b)(s) progress, AT(...)R(Pass|Fail), AM(b)(s)ENDTASK.
+The security modes (3, 4, 5) erase inside the drive: no LBA progress, one estimated time at the
+start (the panel counts it down), then the end status.
 Model, serial, firmware and capacity are derived from the board and slot numbers.
 Then it stays connected until the PC closes the connection or Ctrl+C.
 
@@ -100,6 +102,7 @@ def main():
     slots = [int(s) for s in a.slots.split(',') if s]
     bad = {int(s) for s in a.bad.split(',') if s}
     mode_name = MODES[a.mode]
+    secure = a.mode in (3, 4, 5)
 
     sock = socket.create_connection((a.host, a.port))
     print(f'connected to {a.host}:{a.port} from {sock.getsockname()[0]}', flush=True)
@@ -122,20 +125,26 @@ def main():
         b.send(0x1091, struct.pack('<B3s12s28s8s36sQII', slot, b'', b'ATA', model.encode(), firmware.encode(),
                                    serial.encode(), sectors, 512, 1))
         b.text(f'AS({a.board})({slot})({mode_name})(SATA)({model})({serial})({firmware})(512)({sectors})')
+        if secure:  # busy with the erase type, no LBA transferred, then the whole time to count down
+            b.status(slot, 2, a.mode, sectors, 0)
+            b.send(0x1095, struct.pack('<B3sI', slot, b'', max(1, round(a.seconds))))
 
     running = list(slots)
     for step in range(1, STEPS + 1):
         t0 = time.time()
         for slot in list(running):
             model, serial, firmware, sectors = disk(a.board, slot)
-            xfer = sectors * step // STEPS
+            xfer = 0 if secure else sectors * step // STEPS
             failed = slot in bad and step == STEPS * 6 // 10
             if failed or step == STEPS:
                 b.status(slot, 5 if failed else 6, a.mode, sectors, xfer)
-                b.text(f'AM({a.board})({slot}) {mode_name} ' + (f'write error at LBA {xfer}' if failed else 'done'))
+                b.text(f'AM({a.board})({slot}) {mode_name} ' + (('erase error' if secure else f'write error at LBA {xfer}') if failed else 'done'))
                 b.text(f'AT({a.board})({slot})({mode_name})(SATA)({serial})R({"Fail" if failed else "Pass"})')
                 b.text(f'AM({a.board})({slot})ENDTASK')
                 running.remove(slot)
+                continue
+            if secure:
+                b.text(f'AM({a.board})({slot}) {mode_name} {step * 100 // STEPS}%')
                 continue
             b.status(slot, 2, a.mode, sectors, xfer)
             b.send(0x1095, struct.pack('<B3sI', slot, b'', max(1, round(a.seconds * (STEPS - step) / STEPS))))

@@ -5,9 +5,10 @@ It creates a pseudo-terminal, links it as /dev/ttyS9 (or the TTY given), and rea
 PC's lines (@@SDT@@="yyyyMMdd-HHmmss", @@CMD@@="<10-char command>"). SYSTEM INF is
 answered with the boot line, the parameter block and the port states; a batch command
 (BRIEF COPY, DISK COPY , FULL ERASE, ... as Form1's Execute sends them) runs that function
-over the drives given below: task start, image-number wait (brief/disk/smart/resize copy
-and compare), device lines, partition block, progress, checksums, one result per drive,
-task end, port states. CANCEL-ALL stops a running task ("Cancel by User").
+over the drives given below: task start, parameter block (the PC clears it at task start),
+image-number wait (brief/disk/smart/resize copy and compare), device lines, partition block,
+progress, checksums, one result per drive, task end, port states. CANCEL-ALL stops a running
+task ("Cancel by User").
 Every line sent (>>) and received (<<) is printed.
 
 Start:   python3 machine.py [TTY] [--src A1] [--trg A3,A4] [--bad A4] [--ports 16]
@@ -71,10 +72,14 @@ def states(slots, word):
     send(*["BI:00,%3d)SATA CH %s" % (index(s), word(s) if callable(word) else word) for s in slots])
 
 
-def system_info():
-    send("##BOOTSTART::(%s)::(BOOT)::(%d)::(HW1.0)::(FW2.3)::(ENGLISH)" % (args.product or "SIM-%d" % args.ports, args.ports),
-         "##PARA_START", "Source Port : " + args.src, "Target Ports : " + " ".join(args.trg),
+def parameters():
+    send("##PARA_START", "Source Port : " + args.src, "Target Ports : " + " ".join(args.trg),
          "Image Number : %d" % args.image, "Sector Size : 512", "##PARA_END")
+
+
+def system_info():
+    send("##BOOTSTART::(%s)::(BOOT)::(%d)::(HW1.0)::(FW2.3)::(ENGLISH)" % (args.product or "SIM-%d" % args.ports, args.ports))
+    parameters()
     used = [args.src] + args.trg
     states([str(i) for i in range(args.ports)], lambda s: "Ready" if int(s) in map(index, used) else "Empty")
 
@@ -84,6 +89,7 @@ def run(func):
     src = [args.src] if copy else []
     drives = src + args.trg
     send("###STARTTASK", "Select Function : " + func)
+    parameters()
     if copy and func.split()[0] in ("BRIEF", "DISK", "SMART", "RESIZE"):
         send("BI:00,Waiting select image number for " + func.title())
         time.sleep(10 * args.delay)

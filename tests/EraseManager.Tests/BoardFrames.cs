@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 
 namespace EraseManager.Tests
 {
@@ -19,6 +20,16 @@ namespace EraseManager.Tests
             int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
             return port;
+        }
+
+        /// <summary>A board connecting to a server whose listener starts in the background.</summary>
+        public static TcpClient Connect(int port)
+        {
+            for (int i = 0; ; i++)
+            {
+                try { return new TcpClient("127.0.0.1", port); }
+                catch (SocketException) { if (i > 50) throw; Thread.Sleep(100); }
+            }
         }
 
         public static byte[] Frame(uint type, byte[] payload)

@@ -13,8 +13,7 @@ namespace EraseManager.Tests
 
         public void Dispose()
         {
-            form.Close();
-            form.Dispose();
+            MainWindowTests.Close(form);
         }
 
         [Fact]

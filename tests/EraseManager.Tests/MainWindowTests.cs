@@ -25,12 +25,25 @@ namespace EraseManager.Tests
             return form;
         }
 
+        /// <summary>
+        /// The device list's row timers outlive the form: a clock left running would tick into the
+        /// disposed grid during a later test.
+        /// </summary>
+        internal static void Close(Form1 form)
+        {
+            foreach (DataGridViewRow row in Field<DeviceListForm.DeviceListForm>(form, "deviceListForm").Rows())
+            {
+                ((System.Diagnostics.Stopwatch)row.Tag).Reset();
+            }
+            form.Close();
+            form.Dispose();
+        }
+
         Form1 form = Start();
 
         public void Dispose()
         {
-            form.Close();
-            form.Dispose();
+            Close(form);
         }
 
         string[] SlotPages()
@@ -56,7 +69,7 @@ namespace EraseManager.Tests
             Assert.Equal(new[] { "Page 1", "Page 2", "Page 3" }, SlotPages());
             Assert.Equal(25, Field<TableLayoutPanel>(form, "tableLayoutPanelState3").Controls.Count);
 
-            form.Close();
+            Close(form);
             form = Start();
             Assert.Equal("  5x5 3 Pages", Field<ToolStripComboBox>(form, "toolStripComboBox2").SelectedItem);
             Assert.Equal(3, SlotPages().Length);

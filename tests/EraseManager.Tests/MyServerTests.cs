@@ -13,7 +13,7 @@ namespace EraseManager.Tests
     public class MyServerTests : IDisposable
     {
         MyServer server = new MyServer();
-        TcpClient board = new TcpClient();
+        TcpClient board;
         BlockingCollection<object> received = new BlockingCollection<object>();
         ManualResetEventSlim created = new ManualResetEventSlim();
 
@@ -25,11 +25,7 @@ namespace EraseManager.Tests
             server.OnReceivedIntPtrClient += (s, e) => received.Add(Decode((Command)s));
             server.OnReceivedUnknowClient += (s, e) => received.Add(((Command)s).MetaData);
             Assert.True(server.Start("127.0.0.1", "", port));
-            for (int i = 0; !board.Connected; i++)
-            {
-                try { board.Connect("127.0.0.1", port); }
-                catch (SocketException) { if (i > 50) throw; Thread.Sleep(100); }
-            }
+            board = BoardFrames.Connect(port);
         }
 
         public void Dispose()
@@ -74,6 +70,21 @@ namespace EraseManager.Tests
         {
             Assert.True(created.Wait(5000));
             Assert.StartsWith("IMCR;", Encoding.ASCII.GetString(Read(5)));
+        }
+
+        [Fact]
+        public void BoardGetsThePcLocalTimeAfterTheHandshake()
+        {
+            byte[] magic = BitConverter.GetBytes(0xFEFAFEFDu);
+            for (int matched = 0; matched < 4; )
+            {
+                matched = Read(1)[0] == magic[matched] ? matched + 1 : 0;   // the text before it is ASCII
+            }
+            Assert.Equal(0x1050u, BitConverter.ToUInt32(Read(20), 12));   // BeginLaunch … Type
+            byte[] t = Read(16);   // SYSTEMTIME: year, month, day of week, day, hour, minute, second, ms
+            Func<int, int> w = i => BitConverter.ToUInt16(t, 2 * i);
+            DateTime sent = new DateTime(w(0), w(1), w(3), w(4), w(5), w(6), w(7));
+            Assert.InRange((DateTime.Now - sent).TotalSeconds, -1, 5);
         }
 
         [Fact]

@@ -929,7 +929,8 @@ namespace EraseUnitForm
             // EraseUnit
             // 
             this.AutoScaleDimensions = new SizeF(6F, 12F);
-            this.AutoScaleMode = AutoScaleMode.Font;
+            // Not scaled to the font: Form1 gives every panel a fixed 178x152 cell.
+            this.AutoScaleMode = AutoScaleMode.None;
             this.AutoSize = true;
             this.BackColor = SystemColors.Control;
             this.Controls.Add(this.tableLayoutPanelUnit);
@@ -2034,6 +2035,11 @@ namespace EraseUnitForm
 
         private void SetLabelProgress(int nProgress)
         {
+            // As in Update_Progress: the hidden label has no window handle to invoke on.
+            if (!this.labelProgress.Visible)
+            {
+                return;
+            }
             this.labelProgress.Invoke(new EventHandler((a, e) =>
             {
                 // nProgress is in hundredths of a percent. For example, 2500 / 100 = 25.0, shown

@@ -2013,7 +2013,8 @@ namespace LogInfoFormControls
 
                 for (i = 0; i < 2; i++)
                 {
-                    int idx = sText.IndexOf(sParser[i].Value);
+                    // The group's own position: "AM(0)(0)" has the same text in both groups.
+                    int idx = sParser[i].Index;
                     if (i == 1 && idx > 0 && !String.IsNullOrEmpty(sParser[i].Value))
                     {
                         s1 = sText.Substring(idx + sParser[i].Value.Length);
@@ -2820,8 +2821,9 @@ namespace LogInfoFormControls
                     int AT_Index = sText.IndexOf("AT(");
 
                     // AS( and AT( lines without ")R(" open a row, and those with it close one. AM(
-                    // lines without EMPTY are queued separately as channel detail, so they may be
-                    // handled before or after the summary lines around them.
+                    // lines without EMPTY are channel detail, parsed here in order, so the log that
+                    // STARTTASK opens exists when the AS( line comes (a queued item could come late:
+                    // the boards' receive threads hold pool threads).
                     if (AS_Index != -1)
                     {
                         int Result_Index = sText.IndexOf(")R(");
@@ -2854,7 +2856,7 @@ namespace LogInfoFormControls
                             int Empty_Index = sText.IndexOf("EMPTY");
                             if (Empty_Index == -1)  // Update Detail
                             {
-                                ThreadPool.QueueUserWorkItem(new WaitCallback(ParserDetail), sText);
+                                ParserDetail(sText);
                             }
                         }
                         else

@@ -218,6 +218,7 @@ namespace Milatix.CommandServer
                         break;
                     }
                 }
+                if (nRecBytes == 0) Err = 1; // the board closed the connection
                 if (Err != 0) break;
 
                 nOffset = 0;

@@ -1,0 +1,62 @@
+using System;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace EraseManager.Tests
+{
+    /// <summary>
+    /// A board's reports through the Socket Manager that Form1's toolbar opens, its server
+    /// started on 127.0.0.1 at a free port.
+    /// </summary>
+    public class BoardReportTests : IDisposable
+    {
+        Form1 form = MainWindowTests.Start();
+        TcpClient board;
+
+        public void Dispose()
+        {
+            MainWindowTests.Close(form);
+            if (board != null) board.Close();
+        }
+
+        [Fact]
+        public void BoardJobEndsWithPassAndFailOnPanelsAndDeviceList()
+        {
+            typeof(Form1).GetMethod("toolStripBtnSocketManager_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { form, EventArgs.Empty });
+            int port = BoardFrames.FreePort();
+            Assert.True(MainWindowTests.Field<SocketManager.SocketManagerForm>(form, "pSocketManagerForm").pServer.Start("127.0.0.1", "", port));
+            board = BoardFrames.Connect(port);
+            foreach (byte slot in new byte[] { 1, 2 })
+            {
+                Send(BoardFrames.Status(slot, 1, 2, 0, 0));   // start
+                Send(BoardFrames.Summary(slot, "SIM-DISK", "SN" + slot, "FW1", 1000000));
+                Send(BoardFrames.Status(slot, 2, 2, 1000000, 500000));
+            }
+            Send(BoardFrames.Status(1, 6, 2, 1000000, 1000000));   // 6 is shown as Pass, 5 as Fail
+            Send(BoardFrames.Status(2, 5, 2, 1000000, 600000));
+
+            EraseUnitForm.EraseUnit[] units = MainWindowTests.Field<EraseUnitForm.EraseUnit[]>(form, "pEraseUnits");
+            for (int i = 0; i < 200 && string.IsNullOrEmpty(units[2].Row.Cells["Result"].Value as string); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Assert.Equal("SN1", units[1].Serial);
+            Assert.Equal(new object[] { "Pass", "Fail" }, new[] { units[1].Row.Cells["Result"].Value, units[2].Row.Cells["Result"].Value });
+            Label pass = MainWindowTests.Field<Label>(units[1], "m_LabelMessage");
+            Assert.Equal("Pass", pass.Text);
+            Assert.InRange(pass.Bottom, 1, units[1].Height);   // inside the panel's fixed cell
+            Assert.Equal("Fail", MainWindowTests.Field<Label>(units[2], "m_LabelMessage").Text);
+        }
+
+        void Send(byte[] frame)
+        {
+            board.GetStream().Write(frame, 0, frame.Length);
+            Thread.Sleep(50);   // one frame per read, as a board sends them
+        }
+    }
+}
