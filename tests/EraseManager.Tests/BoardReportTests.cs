@@ -22,14 +22,28 @@ namespace EraseManager.Tests
             if (board != null) board.Close();
         }
 
-        [Fact]
-        public void BoardJobEndsWithPassAndFailOnPanelsAndDeviceList()
+        void StartBoard()
         {
             typeof(Form1).GetMethod("toolStripBtnSocketManager_Click", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(form, new object[] { form, EventArgs.Empty });
             int port = BoardFrames.FreePort();
             Assert.True(MainWindowTests.Field<SocketManager.SocketManagerForm>(form, "pSocketManagerForm").pServer.Start("127.0.0.1", "", port));
             board = BoardFrames.Connect(port);
+        }
+
+        void WaitForResult(DataGridViewRow row)
+        {
+            for (int i = 0; i < 200 && string.IsNullOrEmpty(row.Cells["Result"].Value as string); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        [Fact]
+        public void BoardJobEndsWithPassAndFailOnPanelsAndDeviceList()
+        {
+            StartBoard();
             foreach (byte slot in new byte[] { 1, 2 })
             {
                 Send(BoardFrames.Status(slot, 1, 2, 0, 0));   // start
@@ -40,17 +54,29 @@ namespace EraseManager.Tests
             Send(BoardFrames.Status(2, 5, 2, 1000000, 600000));
 
             EraseUnitForm.EraseUnit[] units = MainWindowTests.Field<EraseUnitForm.EraseUnit[]>(form, "pEraseUnits");
-            for (int i = 0; i < 200 && string.IsNullOrEmpty(units[2].Row.Cells["Result"].Value as string); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
+            WaitForResult(units[2].Row);
             Assert.Equal("SN1", units[1].Serial);
             Assert.Equal(new object[] { "Pass", "Fail" }, new[] { units[1].Row.Cells["Result"].Value, units[2].Row.Cells["Result"].Value });
             Label pass = MainWindowTests.Field<Label>(units[1], "m_LabelMessage");
             Assert.Equal("Pass", pass.Text);
             Assert.InRange(pass.Bottom, 1, units[1].Height);   // inside the panel's fixed cell
             Assert.Equal("Fail", MainWindowTests.Field<Label>(units[2], "m_LabelMessage").Text);
+        }
+
+        [Fact]
+        public void BoardReportsOnASlotThatASerialJobBeganEndInItsDeviceListRow()
+        {
+            MainWindowTests.Field<LogInfoFormControls.LogInfoForm>(form, "logInfoForm1")
+                .SetMesage("TRG(A3)(WDC WD5000AAKX-00ERMA0)(WD-WCAYU1234567)(15.01H15)(976773168)(512)\r\n");   // slot 2
+            StartBoard();
+            Send(BoardFrames.Status(2, 1, 2, 0, 0));
+            Send(BoardFrames.Summary(2, "SIM-DISK", "SN2", "FW1", 1000000));
+            Send(BoardFrames.Status(2, 6, 2, 1000000, 1000000));
+
+            DataGridViewRow row = MainWindowTests.Field<DeviceListForm.DeviceListForm>(form, "deviceListForm").Row(2);
+            WaitForResult(row);
+            Assert.Equal(new object[] { "SN2", "Pass" }, new[] { row.Cells["SerialNumber"].Value, row.Cells["Result"].Value });
+            Assert.Equal("Pass", MainWindowTests.Field<Label>(MainWindowTests.Field<EraseUnitForm.EraseUnit[]>(form, "pEraseUnits")[2], "m_LabelMessage").Text);
         }
 
         void Send(byte[] frame)

@@ -99,11 +99,12 @@ namespace EraseManager.Tests
             DeviceListForm.DeviceListForm list = Field<DeviceListForm.DeviceListForm>(form, "deviceListForm");
             list.Row(3).Cells["Result"].Value = "Pass";
             list.Row(5).Cells["Result"].Value = "Fail";
+            list.Row(7).Cells["Result"].Value = "FAIL";   // as the serial machine reports it
             ComboBox result = Field<ComboBox>(list, "comboBoxResult");
             DataGridView grid = Field<DataGridView>(list, "dataGridViewDevice");
 
             result.SelectedItem = "Fail";
-            Assert.Equal(new[] { 5 }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => r.Index));
+            Assert.Equal(new[] { 5, 7 }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => r.Index));
             Field<ComboBox>(list, "comboBoxChannel").SelectedItem = 4;   // port 4 is row 4, not row 5
             Assert.DoesNotContain(grid.Rows.Cast<DataGridViewRow>(), r => r.Visible);
             Field<ComboBox>(list, "comboBoxChannel").SelectedItem = "ALL";

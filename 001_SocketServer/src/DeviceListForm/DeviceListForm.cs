@@ -422,8 +422,9 @@ namespace DeviceListForm
             bool blMode = false;
             bool blResult = false;
             // "ALL" matches every row for that criterion. Any other choice must equal the cell's
-            // ToString() exactly. Because of this, a Result filter of "Fail" does not match
-            // "Cancel by User" or "Empty or Fail".
+            // ToString() exactly, the Result without regard to case ("Fail" matches the machine's
+            // "FAIL"). Because of this, a Result filter of "Fail" does not match "Cancel by User"
+            // or "Empty or Fail".
             if (strMachine == "ALL")
             {
                 blMachine = true;
@@ -472,7 +473,7 @@ namespace DeviceListForm
                     blEqMode = true;
                 }
                 if (!blEqResult && row.Cells["Result"].Value != null
-                    && row.Cells["Result"].Value.ToString() == strResult)
+                    && String.Compare(row.Cells["Result"].Value.ToString(), strResult, true) == 0)
                 {
                     blEqResult = true;
                 }

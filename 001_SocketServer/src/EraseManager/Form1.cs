@@ -1004,6 +1004,9 @@ namespace EraseManager
             pEraseUnits[info.slotID].ProgressedNumber = 0;
             pEraseUnits[info.slotID].Progress = false;
 
+            // A serial job may have pointed the unit at a summary row: pair it with its device list
+            // row again, as the constructor does.
+            pEraseUnits[info.slotID].Row = deviceListForm.Row(info.slotID);
             deviceListForm.SetDeviceInfo(pEraseUnits[info.slotID]);
 
             // A summary row is added only when at least one device field is present. An all-empty
@@ -1051,6 +1054,7 @@ namespace EraseManager
             pEraseUnits[info.slotID].Progress = false;
             // Clear(false), as opposed to Clear(true) in the wait handler.
             pEraseUnits[info.slotID].Clear(false);
+            pEraseUnits[info.slotID].Row = deviceListForm.Row(info.slotID);
             deviceListForm.Clear(pEraseUnits[info.slotID]);
         }
 
