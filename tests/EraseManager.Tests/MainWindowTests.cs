@@ -25,16 +25,8 @@ namespace EraseManager.Tests
             return form;
         }
 
-        /// <summary>
-        /// The device list's row timers outlive the form: a clock left running would tick into the
-        /// disposed grid during a later test.
-        /// </summary>
         internal static void Close(Form1 form)
         {
-            foreach (DataGridViewRow row in Field<DeviceListForm.DeviceListForm>(form, "deviceListForm").Rows())
-            {
-                ((System.Diagnostics.Stopwatch)row.Tag).Reset();
-            }
             form.Close();
             form.Dispose();
         }

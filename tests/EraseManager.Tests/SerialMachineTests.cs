@@ -100,6 +100,15 @@ namespace EraseManager.Tests
             Assert.Equal(0, log.PortSetting(Setting("T", dir + "\\")));
             Assert.Matches("^@@SDT@@=\"\\d{8}-\\d{6}\"\r?\n@@CMD@@=\"SYSTEM INF\"\r?\n$", Sent("SYSTEM INF"));
 
+            // 100 ports need four 5x5 pages.
+            MainWindowTests.Field<ToolStripButton>(form, "toolStripBtnSocketManager").PerformClick();
+            Machine("##BOOTSTART::(SIM-100)::(BOOT)::(100)::(HW1.0)::(FW2.3)::(ENGLISH)");
+            ToolStripComboBox layout = MainWindowTests.Field<ToolStripComboBox>(form, "toolStripComboBox2");
+            Until(() => layout.Items.Count == 4);
+            Assert.Equal("  5x5 4 Pages", layout.SelectedItem);
+            layout.SelectedItem = "  5x5 1 Page";
+            Sent("@@SDT@@");
+
             MainWindowTests.Field<ToolStripMenuItem>(form, "diskcopyToolStripMenuItem").PerformClick();
             MainWindowTests.Field<ToolStripButton>(form, "toolStripBtnExecute").PerformClick();
             Assert.Matches("^@@SDT@@=\"\\d{8}-\\d{6}\"\r?\n@@CMD@@=\"DISK COPY \"\r?\n$", Sent("@@CMD@@"));

@@ -320,6 +320,7 @@ namespace DeviceListForm
             // they run from 1 to m_PortsMax - 1. Other machines number their ports from 1 to
             // m_PortsMax. The Port cell text is what the filter and the DeviceInfo* lookups
             // compare against.
+            this.components = new System.ComponentModel.Container();
             for (int i = 1; i <= m_MachineMax; i++)
             {
                 for (int j = 1; j <= m_PortsMax; j++)
@@ -359,11 +360,10 @@ namespace DeviceListForm
                         "");
 
                     // Each row gets a Stopwatch in Tag and a 1-second UI timer that points back at
-                    // the row. The timers are not added to components, so nothing here stops or
-                    // disposes them. The row keeps ticking for the life of the control.
+                    // the row. The timers are added to components, so Dispose stops them.
                     if (row.Tag == null)
                     {
-                        System.Windows.Forms.Timer pTimer = new System.Windows.Forms.Timer();
+                        System.Windows.Forms.Timer pTimer = new System.Windows.Forms.Timer(this.components);
                         pTimer.Tag = row;
                         pTimer.Interval = 1000;
                         pTimer.Tick += new EventHandler(ElapsedTime_Tick);

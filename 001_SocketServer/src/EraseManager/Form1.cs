@@ -333,7 +333,7 @@ namespace EraseManager
                 }
                 else
                 {
-                    break;
+                    continue;
                 }
             }
             return;
@@ -600,7 +600,9 @@ namespace EraseManager
                 // Starts from an all-zero struct, so any field not set below goes out as 0.
                 byte[] bytes = Enumerable.Repeat<byte>(0, iStructSize).ToArray();
 
-                TECB_REMOTE_CONTROL_METACMD Data = (TECB_REMOTE_CONTROL_METACMD)Marshal.PtrToStructure(Marshal.UnsafeAddrOfPinnedArrayElement(bytes, 0), typeof(TECB_REMOTE_CONTROL_METACMD));
+                GCHandle hBytes = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+                TECB_REMOTE_CONTROL_METACMD Data = (TECB_REMOTE_CONTROL_METACMD)Marshal.PtrToStructure(hBytes.AddrOfPinnedObject(), typeof(TECB_REMOTE_CONTROL_METACMD));
+                hBytes.Free();
                 // Length excludes the leading UInt16 length field itself. For example, a 20-byte
                 // struct gives Length 18.
                 Data.Length = (ushort)(iStructSize - Marshal.SizeOf(typeof(UInt16)));
@@ -1183,11 +1185,11 @@ namespace EraseManager
                     //左邊報狀態
                     if (info.result == ShareMemLib.ResultType.Pass)
                     {
-                        pEraseUnits[info.slotID].StopProcess(0);
+                        pEraseUnits[info.slotID].StopProcess(1);
                     }
                     else if (info.result == ShareMemLib.ResultType.Fail)
                     {
-                        pEraseUnits[info.slotID].StopProcess(1);
+                        pEraseUnits[info.slotID].StopProcess(0);
                     }
                     else if (info.result == ShareMemLib.ResultType.UnableToVerify)
                     {
@@ -1643,9 +1645,8 @@ namespace EraseManager
                                 toolStripComboBox2.Items.Add("  5x5 3 Pages");
                                 toolStripComboBox2.Items.Add("  5x5 4 Pages");
 
-                                // The same index 2 is used for 76 to 100 ports. With m_Version 1
-                                // that selects "5x5 3 Pages".
-                                toolStripComboBox2.SelectedIndex = 2;
+                                // With m_Version 1, index 3 is "5x5 4 Pages".
+                                toolStripComboBox2.SelectedIndex = 3;
                             }
                             else if (uiTotalPorts >= 101 && uiTotalPorts <= 125)
                             {
@@ -1661,9 +1662,8 @@ namespace EraseManager
                                 toolStripComboBox2.Items.Add("  5x5 4 Pages");
                                 toolStripComboBox2.Items.Add("  5x5 5 Pages");
 
-                                // The same index 2 is used for 101 to 125 ports. With m_Version 1
-                                // that selects "5x5 3 Pages".
-                                toolStripComboBox2.SelectedIndex = 2;
+                                // With m_Version 1, index 4 is "5x5 5 Pages".
+                                toolStripComboBox2.SelectedIndex = 4;
                             }
                         }
                     }

@@ -626,6 +626,7 @@ namespace EraseUnitForm
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+                this.m_CountDown.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -1506,10 +1507,12 @@ namespace EraseUnitForm
         /// <summary>
         /// The total seconds replace m_ProgressNumber, the same field used as the sector total.
         /// ProgressedNumber is not reset here, so the count continues from its current value.
+        /// The ticks come on the UI thread of the form that holds Row's grid.
         /// </summary>
         public void SecurityCountDown_Start(ulong nTotalSeconds)
         {
             this.m_ProgressNumber = nTotalSeconds;
+            this.m_CountDown.SynchronizingObject = this.Row.DataGridView.FindForm();
             this.m_CountDown.Enabled = true;
             this.m_CountDown.Start();
         }
@@ -1521,8 +1524,9 @@ namespace EraseUnitForm
         }
 
         /// <summary>
-        /// Runs once per second while the countdown is on. Each tick writes Step and Progress into
-        /// the bound row, then counts one more second. Row must be set before the countdown starts.
+        /// Runs once per second while the countdown is on, on the UI thread. Each tick writes Step
+        /// and Progress into the bound row, then counts one more second. Row must be set before
+        /// the countdown starts.
         /// </summary>
         public void SecurityCountDown_Tick(object source,
                                   System.Timers.ElapsedEventArgs e)

@@ -631,8 +631,8 @@ namespace LogInfoFormControls
         /// <summary>
         /// Keeps references to the host's device rows, not copies. m_PortsMax is the integer
         /// division of rows by machines: 32 rows on 2 machines gives 16. nMachineMax must be
-        /// non-zero, or this throws. An empty or null collection leaves m_DeviceRows null and the
-        /// other counts unchanged.
+        /// non-zero, or this throws. An empty or null collection leaves m_DeviceRows null and no
+        /// device count; the other counts stay unchanged.
         /// </summary>
         public void InitDeviceListRow(DataGridViewRowCollection pRows, int nMachineMax)
         {
@@ -643,6 +643,7 @@ namespace LogInfoFormControls
             else
             {
                 this.m_DeviceRows = null;
+                this.m_DeviceMax = 0;
                 return;
             }
             this.m_DeviceMax = pRows.Count;
@@ -1592,10 +1593,10 @@ namespace LogInfoFormControls
                                     // erase mode is closed as FAIL. Each synthetic line uses the
                                     // layout UpdateSummary1 parses: three bracket groups (mode,
                                     // result, serial), with the slot number in characters 6 to 8.
-                                    // For example, port "5" gives "TARGET
+                                    // For example, machine 1 port "5" gives "TARGET
                                     // 5=>(mode)::(FAIL)::S/N:(serial)", and characters 6 to 8 are
-                                    // "  5". The source gives "SOURCE  0=>", which reads as slot 0
-                                    // and so as port "S".
+                                    // "  5"; on machine 2 the slot is m_PortsMax + 5. The source
+                                    // gives "SOURCE  0=>", which reads as slot 0 and so as port "S".
                                     if (!m_TaskEndFlag)
                                     {
                                         String sTmp = "";
@@ -1615,6 +1616,7 @@ namespace LogInfoFormControls
                                                 else
                                                 {
                                                     int.TryParse(sPort, out nPort);
+                                                    nPort += (Convert.ToInt32(m_DeviceRows[j].Cells["Machine"].Value) - 1) * m_PortsMax;
                                                     // {0,3} right-aligns the port number in three
                                                     // characters. This keeps it in the fixed columns 6
                                                     // to 8 that UpdateSummary1 reads.
@@ -1883,8 +1885,8 @@ namespace LogInfoFormControls
                         if (String.IsNullOrEmpty(row.Cells["Result"].Value.ToString()))
                         {
                             bool bNeedUpdate = true;
-                            bool bMachineOK = row.Cells["Machine"].Value.ToString().Equals(sTemp);
-                            bFound = row.Cells["Port"].Value.ToString().Equals(sInnerPort);
+                            bool bMachineOK = Convert.ToString(row.Cells["Machine"].Value).Equals(sTemp);
+                            bFound = Convert.ToString(row.Cells["Port"].Value).Equals(sInnerPort);
                             bool bModeOK = row.Cells["EraseMode"].Value.ToString().Equals(sExcuteMode);
                             bool bSerialNumberOK = row.Cells["SerialNumber"].Value.ToString().Equals(sSerialNumber);
                             if (!bMachineOK || !bFound || !bModeOK || !bSerialNumberOK)
@@ -2390,8 +2392,8 @@ namespace LogInfoFormControls
                         if (String.IsNullOrEmpty(row.Cells["Result"].Value.ToString()))
                         {
                             bool bNeedUpdate = true;
-                            bool bMachineOK = row.Cells["Machine"].Value.ToString().Equals(sInnerMachine);
-                            bool bFound = row.Cells["Port"].Value.ToString().Equals(sInnerPort);
+                            bool bMachineOK = Convert.ToString(row.Cells["Machine"].Value).Equals(sInnerMachine);
+                            bool bFound = Convert.ToString(row.Cells["Port"].Value).Equals(sInnerPort);
                             bool bSerial = row.Cells["SerialNumber"].Value.ToString().Equals(sInnerSerialNumber);
                             if (!bMachineOK || !bFound || !bSerial)
                             {
@@ -2604,8 +2606,8 @@ namespace LogInfoFormControls
                     if (String.IsNullOrEmpty(row.Cells["Result"].Value.ToString()))
                     {
                         bool bNeedUpdate = true;
-                        bool bMachineOK = row.Cells["Machine"].Value.ToString().Equals(sTemp);
-                        bool bFound = row.Cells["Port"].Value.ToString().Equals(sInnerPort);
+                        bool bMachineOK = Convert.ToString(row.Cells["Machine"].Value).Equals(sTemp);
+                        bool bFound = Convert.ToString(row.Cells["Port"].Value).Equals(sInnerPort);
                         if (!bMachineOK || !bFound)
                         {
                             bNeedUpdate = false;
@@ -2741,8 +2743,8 @@ namespace LogInfoFormControls
                     if (String.IsNullOrEmpty(row.Cells["Result"].Value.ToString()))
                     {
                         bool bNeedUpdate = true;
-                        bool bMachineOK = row.Cells["Machine"].Value.ToString().Equals(sTemp);
-                        bool bFound = row.Cells["Port"].Value.ToString().Equals(sInnerPort);
+                        bool bMachineOK = Convert.ToString(row.Cells["Machine"].Value).Equals(sTemp);
+                        bool bFound = Convert.ToString(row.Cells["Port"].Value).Equals(sInnerPort);
                         if (!bMachineOK || !bFound)
                         {
                             bNeedUpdate = false;
@@ -2989,11 +2991,18 @@ namespace LogInfoFormControls
 
         /// <summary>
         /// The slot is bounded by 120, the size of m_ChannelLog. The summary CSV is rewritten only
-        /// when the linked row already has a log path.
+        /// when the linked row already has a log path. Off the UI thread it re-enters itself
+        /// through the form's Invoke, as the grid is read there (the grid has no window handle
+        /// of its own until its tab is first shown).
         /// </summary>
         private void UpdateSummaryE(String sText)
         {
             #region [UpdateSummaryE]
+            if (this.FindForm().InvokeRequired)
+            {
+                this.FindForm().Invoke(new Action<String>(UpdateSummaryE), sText);
+                return;
+            }
 
             # region [BI:00)AT(01,15:41:34,15:41:40,Unavailable,Unavailable,Fail)]
             MatchCollection sParser = Regex.Matches(sText, @"\(.+?\)", RegexOptions.IgnoreCase);

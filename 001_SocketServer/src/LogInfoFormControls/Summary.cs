@@ -540,10 +540,10 @@ namespace LogInfoFormControls
                 }
                 else
                 {
-                    // Capacity always assumes 512-byte sectors, whatever the recorded sector size
-                    // is. E.g. 1,953,525,168 sectors gives "1.00 TB". The "{0:-15}" format does no
-                    // padding on a string, so the while loop below pads it.
-                    sContentTemp = String.Format("{0:-15}", Tools.ToDecimalPrefixString(nSector * 512));
+                    // Capacity is sectors × the recorded sector size. E.g. 1,953,525,168 sectors
+                    // of 512 bytes gives "1.00 TB". The "{0:-15}" format does no padding on a
+                    // string, so the while loop below pads it.
+                    sContentTemp = String.Format("{0:-15}", Tools.ToDecimalPrefixString(nSector * (UInt64)tItem.GetSectorSize(i)));
                     while (sContentTemp.Length < 15)
                     {
                         sContentTemp += " ";

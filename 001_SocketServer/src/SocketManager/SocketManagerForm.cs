@@ -69,8 +69,10 @@ namespace SocketManager
         protected void Server_OnCreateClient(object sender, EventArgs e)
         {
             // Server events are raised off the UI thread. Invoke re-enters this same method on the
-            // UI thread and blocks the caller until it finishes.
-            if (this.rtClientMessage.InvokeRequired)
+            // UI thread and blocks the caller until it finishes. The form itself is asked: the log
+            // boxes sit on a tab page that Load detaches, and a control without a window handle
+            // never reports InvokeRequired.
+            if (this.InvokeRequired)
             {
                 OnServerCreateClientCallback d = new OnServerCreateClientCallback(Server_OnCreateClient);
                 this.Invoke(d, new object[] { sender, e });
@@ -142,9 +144,7 @@ namespace SocketManager
         /// </summary>
         protected void Server_OnRemoveClient(object sender, EventArgs e)
         {
-            // Both log boxes are checked, though either is enough to detect a worker thread, since
-            // both belong to this form.
-            if (this.rtClientMessage.InvokeRequired || this.rtErrorMessage.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 OnServerRemoveClientCallback d = new OnServerRemoveClientCallback(Server_OnRemoveClient);
                 this.Invoke(d, new object[] { sender, e });
@@ -167,7 +167,7 @@ namespace SocketManager
         /// </summary>
         protected void Server_OnTimeoutClient(object sender, EventArgs e)
         {
-            if (this.rtClientMessage.InvokeRequired || this.rtErrorMessage.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 OnServerTimeoutClientCallback d = new OnServerTimeoutClientCallback(Server_OnTimeoutClient);
                 this.Invoke(d, new object[] { sender, e });
@@ -187,7 +187,7 @@ namespace SocketManager
         /// </summary>
         protected void Server_OnSendCommandFaild(object sender, EventArgs e)
         {
-            if (this.rtClientMessage.InvokeRequired || this.rtErrorMessage.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 OnServer_OnSendCommandFaildCallback d = new OnServer_OnSendCommandFaildCallback(Server_OnSendCommandFaild);
                 this.Invoke(d, new object[] { sender, e });
@@ -208,7 +208,7 @@ namespace SocketManager
         /// </summary>
         protected void Server_OnReceivedMessageClient(object sender, EventArgs e)
         {
-            if (this.rtErrorMessage.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 OnServerReceivedMessageClientCallback d = new OnServerReceivedMessageClientCallback(Server_OnReceivedMessageClient);
                 this.Invoke(d, new object[] { sender, e });
@@ -246,7 +246,12 @@ namespace SocketManager
                         System.Windows.Forms.Application.DoEvents();
                         Thread.Sleep(20);
                     }
-                    m_MessageArrayList.Add(sTempStr);
+                    // Only the display timer empties the queue, so nothing is queued while Load
+                    // keeps it off.
+                    if (this.timerDisplayMessage.Enabled)
+                    {
+                        m_MessageArrayList.Add(sTempStr);
+                    }
                 }
             }
         }
@@ -257,7 +262,7 @@ namespace SocketManager
         /// </summary>
         protected void Server_OnReceivedIntPtrClient(object sender, EventArgs e)
         {
-            if (this.rtClientMessage.InvokeRequired || this.rtErrorMessage.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 OnServerReceivedIntPtrClientCallback d = new OnServerReceivedIntPtrClientCallback(Server_OnReceivedIntPtrClient);
                 this.Invoke(d, new object[] { sender, e });
@@ -1334,12 +1339,12 @@ namespace SocketManager
                             else if (recStatusInfo.StatusType == 5) //StatusType(uint8) => PredictiveFailAnalysisFailed
                             {
                                 recMachineInfo.mediaInfo[nSlotID].state = ShareMemLib.StateType.Completed;
-                                recMachineInfo.mediaInfo[nSlotID].result = ShareMemLib.ResultType.AllPass;
+                                recMachineInfo.mediaInfo[nSlotID].result = ShareMemLib.ResultType.AllFailed;
                             }
                             else if (recStatusInfo.StatusType == 6) //StatusType(uint8) => PredictiveFailAnalysisPass_E
                             {
                                 recMachineInfo.mediaInfo[nSlotID].state = ShareMemLib.StateType.Completed;
-                                recMachineInfo.mediaInfo[nSlotID].result = ShareMemLib.ResultType.AllFailed;
+                                recMachineInfo.mediaInfo[nSlotID].result = ShareMemLib.ResultType.AllPass;
                             }
                             else if (recStatusInfo.StatusType == 8) //StatusType(uint8) => PredictiveFailAnalysisInProgress_B
                             {
@@ -1424,7 +1429,7 @@ namespace SocketManager
         /// </summary>
         protected void Server_OnReceivedUnknowClient(object sender, EventArgs e)
         {
-            if (this.rtErrorMessage.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 OnReceivedUnknowClientCallback d = new OnReceivedUnknowClientCallback(Server_OnReceivedUnknowClient);
                 this.Invoke(d, new object[] { sender, e });
@@ -2025,8 +2030,8 @@ namespace SocketManager
                     }
                 }
             }
-            // Returns null when nothing changed or when no ports remain, so the caller leaves the
-            // combo box untouched.
+            // Returns null when nothing changed or when no ports remain; the caller empties the
+            // combo box in the second case.
             return item;
         }
         private void RefreshComPortList()
@@ -2034,8 +2039,8 @@ namespace SocketManager
             // Record which port was selected (if any)
             string selected = RefreshComPortList(cmbPortName.Items.Cast<string>(), cmbPortName.SelectedItem as string, comport.IsOpen);
 
-            // if there was an update, then update the control showing the user the list of port names
-            if (!string.IsNullOrEmpty(selected))
+            // if there was an update, or the last port is gone, then update the control showing the user the list of port names
+            if (!string.IsNullOrEmpty(selected) || SerialPort.GetPortNames().Length == 0)
             {
                 cmbPortName.Items.Clear();
                 cmbPortName.Items.AddRange(OrderedPortNames());
@@ -2249,7 +2254,7 @@ namespace SocketManager
                 string sMsgMsg1 = ControlManager.ChangeLanguage.Language.ApplyLanguage("MsgboxMsg4");
                 // With no info, the user chooses whether to disconnect. "No" keeps the port marked
                 // as connected.
-                if (MessageBox.Show(sMsgMsg1 + this.cmbPortName.SelectedText, sMsgCap1, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                if (MessageBox.Show(sMsgMsg1 + this.cmbPortName.SelectedItem, sMsgCap1, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     if (this.OnDisconnectComport != null)
                     {

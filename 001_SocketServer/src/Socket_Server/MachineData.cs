@@ -109,9 +109,9 @@ namespace Socket_Server
             get { return m_MachineInfo.boardType.ToString("X4"); }
 		    set
 		    {
-		        // Parsed as decimal text only, e.g. "255" stores 255 and then shows "00FF"; on any
-		        // parse failure TryParse stores 0.
-		        ushort.TryParse(value, out m_MachineInfo.boardType);
+		        // Parsed as hex text, as it is shown, e.g. "1A2B" stores 6699; on any parse
+		        // failure TryParse stores 0.
+		        ushort.TryParse(value, System.Globalization.NumberStyles.HexNumber, null, out m_MachineInfo.boardType);
 		    }
 		}
 
@@ -145,8 +145,8 @@ namespace Socket_Server
             get { return m_MachineInfo.boardIndex.ToString("X2"); }
             set
             {
-                // Decimal text from 0 to 255 only; anything else stores 0.
-                byte.TryParse(value, out m_MachineInfo.boardIndex);
+                // Hex text from 00 to FF, as it is shown; anything else stores 0.
+                byte.TryParse(value, System.Globalization.NumberStyles.HexNumber, null, out m_MachineInfo.boardIndex);
             }
 		}
 
