@@ -262,6 +262,10 @@ namespace LanbeTra
                 bwListener = new BackgroundWorker();
                 bwListener.WorkerSupportsCancellation = true;
                 bwListener.DoWork += new DoWorkEventHandler(StartToListen);
+                listenerSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                listenerSocket.Bind(new IPEndPoint(Server_IPAddress, ServerPort));
+                listenerSocket.Listen(200);
+                listenerSocket.ReceiveTimeout = int.MaxValue;
                 bwListener.RunWorkerAsync();
             }
             catch (Exception)
@@ -278,10 +282,6 @@ namespace LanbeTra
 
         private void StartToListen(object sender, DoWorkEventArgs e)
         {
-            listenerSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            listenerSocket.Bind(new IPEndPoint(Server_IPAddress, ServerPort));
-            listenerSocket.Listen(200);
-            listenerSocket.ReceiveTimeout = int.MaxValue;
             try
             {
                 while (!bDisconnectServer) CreateNewClientManager(listenerSocket.Accept()); //block
@@ -303,7 +303,7 @@ namespace LanbeTra
             mngr.Timeouted += new TimeoutedEventHandler(ClientTimeouted);
 
             CheckForAbnormalDC(mngr); // make sure no re-connect extra connection
-            clients.Add(mngr);
+            lock (clients) clients.Add(mngr); // boards connect and leave on their own threads
 
             String sTemp = mngr.IP.ToString();
 
@@ -334,7 +334,7 @@ namespace LanbeTra
                 return;
             }
             // A copy: each disconnect removes its client from the list on the receiver thread.
-            foreach (ClientManager mngr in clients.ToArray())
+            foreach (ClientManager mngr in ClientsCopy())
             {
                 mngr.Disconnect();
             }
@@ -351,6 +351,7 @@ namespace LanbeTra
             {
                 return "XX:XX:XX:XX:XX:XX";
             }
+            lock (clients)
             foreach (ClientManager mngr in clients)
             {
                 if (mngr.IP.ToString().Equals(clientIp))
@@ -368,6 +369,7 @@ namespace LanbeTra
             {
                 return false;
             }
+            lock (clients)
             foreach (ClientManager mngr in clients)
             {
                 if (mngr.IP.ToString().Equals(clientIp))
@@ -384,8 +386,13 @@ namespace LanbeTra
         {
             // in some case: un-plugged line, the client will not send DC command
             // to MarkConnection for mac address running on another one
-
-            RemoveClientManager(mngr.IP);
+            lock (this)
+            {
+                int index = IndexOfClient(mngr.IP);
+                ClientManager old = (index != -1) ? clients[index] : null;
+                RemoveClientManager(mngr.IP);
+                if (old != null) old.Disconnect(); // closed once it is no longer listed
+            }
         }
         //-------------------------------------------------------
         private delegate void CommandReceivedCallback(object sender, CommandEventArgs e);
@@ -393,7 +400,11 @@ namespace LanbeTra
         private void ClientDisconnected(object sender, ClientEventArgs e)
         {
             // when client ECB disconnect from Server, RemoveClientManager will be called
-            RemoveClientManager(e.IP);
+            // (not when a new connection from the same address has taken its place)
+            lock (this)
+            {
+                if (Array.IndexOf(ClientsCopy(), sender) != -1) RemoveClientManager(e.IP);
+            }
         }
 
         private void ClientCommandFailed(object sender, ClientEventArgs e)
@@ -412,7 +423,10 @@ namespace LanbeTra
         {
             // timeout = client ecb had been crash
             // when some client ECB was crash, RemoveClientManagerByTimeout will be called 
-            RemoveClientManagerByTimeout(e.IP);
+            lock (this)
+            {
+                if (Array.IndexOf(ClientsCopy(), sender) != -1) RemoveClientManagerByTimeout(e.IP);
+            }
         }
 
         private bool RemoveClientManager(IPAddress ip)
@@ -423,7 +437,7 @@ namespace LanbeTra
                 if (index != -1)
                 {
                     RemoveClient(clients[index], null);
-                    clients.RemoveAt(index);
+                    lock (clients) clients.RemoveAt(index);
                     return true;
                 }
                 return false;
@@ -438,11 +452,17 @@ namespace LanbeTra
                 if (index != -1)
                 {
                     TimeoutClient(clients[index], null);
-                    clients.RemoveAt(index);
+                    lock (clients) clients.RemoveAt(index);
                     return true;
                 }
                 return false;
             }
+        }
+
+        // A copy for walks that call into the clients, so the list's lock is not held meanwhile
+        private ClientManager[] ClientsCopy()
+        {
+            lock (clients) return clients.ToArray();
         }
 
         private int IndexOfClient(IPAddress ip)
@@ -452,6 +472,7 @@ namespace LanbeTra
             {
                 return count;
             }
+            lock (clients)
             foreach (ClientManager mngr in clients)
             {
                 count++;
@@ -506,7 +527,7 @@ namespace LanbeTra
             {
                 return;
             }
-            foreach (ClientManager mngr in clients)
+            foreach (ClientManager mngr in ClientsCopy())
             {
                 if (mngr.IP.Equals(cmd.Target))
                 {
@@ -522,7 +543,7 @@ namespace LanbeTra
 
             if (clients != null)
             {
-                foreach (ClientManager mngr in clients)
+                foreach (ClientManager mngr in ClientsCopy())
                 {
                     mngr.SendCommand(cmd);
                     bAtLeastOneOK = true;

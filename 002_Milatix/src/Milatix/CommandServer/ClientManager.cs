@@ -88,7 +88,7 @@ namespace Milatix.CommandServer
         {
             string strMacAddr = "";
 
-            Process pProcess = new Process();
+            using Process pProcess = new Process();
             pProcess.StartInfo.FileName = "nbtstat";
             pProcess.StartInfo.Arguments = "-a " + IP.ToString();
             pProcess.StartInfo.UseShellExecute = false;
@@ -105,6 +105,7 @@ namespace Milatix.CommandServer
             }
 
             string outPut = pProcess.StandardOutput.ReadToEnd();
+            pProcess.WaitForExit();
 
             int index = outPut.IndexOf("MAC Address =");
             if (index > 0)
@@ -192,6 +193,7 @@ namespace Milatix.CommandServer
             string sMessage;
             int Err = 0;
             bool bTruncated = false;
+            int nKeep = 0; // bytes of a frame whose end has not arrived yet, from nOffset
 
             for (int i = 0; i < socket.ReceiveBufferSize; i++)
             {
@@ -199,10 +201,12 @@ namespace Milatix.CommandServer
             }
             while (socket.Connected == true)
             {
+                byte[] bytesKept = bytes;
                 bytes = new byte[socket.ReceiveBufferSize];
+                if (nKeep > 0) Array.Copy(bytesKept, nOffset, bytes, 0, nKeep);
                 try
                 {
-                    nRecBytes = networkStream.Read(bytes, 0, socket.ReceiveBufferSize);
+                    nRecBytes = networkStream.Read(bytes, nKeep, socket.ReceiveBufferSize - nKeep);
                 }
                 catch (IOException ex)
                 {
@@ -220,8 +224,10 @@ namespace Milatix.CommandServer
                 }
                 if (nRecBytes == 0) Err = 1; // the board closed the connection
                 if (Err != 0) break;
+                nRecBytes += nKeep;
 
                 nOffset = 0;
+                nKeep = 0;
                 strMessage = "";
                 bTruncated = false;
                 GCHandle hBytes = GCHandle.Alloc(bytes, GCHandleType.Pinned);
@@ -232,6 +238,12 @@ namespace Milatix.CommandServer
                     nCommandType = 0xffff;
                     if (!WithinBuffer(bytes, nOffset, Len_TSOCKET_COMMAND_HEARD_INF)) break;
                     cmdHead = (TSOCKET_COMMAND_HEARD_INF)Marshal.PtrToStructure(Marshal.UnsafeAddrOfPinnedArrayElement(bytes, nOffset), typeof(TSOCKET_COMMAND_HEARD_INF));
+                    if (nRecBytes - nOffset < Len_TSOCKET_COMMAND_HEARD_INF || ((cmdHead.ID == 0xFEFAFEFA || cmdHead.ID == 0xFEFAFEFD) && cmdHead.BeginLaunch == 0
+                        && nOffset + Len_TSOCKET_COMMAND_HEARD_INF + cmdHead.Length > nRecBytes && Len_TSOCKET_COMMAND_HEARD_INF + cmdHead.Length <= bytes.Length))
+                    {
+                        nKeep = nRecBytes - nOffset; // the rest of this frame comes with the next read
+                        break;
+                    }
 
                     if (cmdHead.ID == 0xFEFAFEFA && cmdHead.BeginLaunch == 0)
                     {
@@ -244,9 +256,9 @@ namespace Milatix.CommandServer
                                     if (!WithinBuffer(bytes, nOffset, Len_TSOCKET_MESSAGE_STRING_HEARD_INF)) { bTruncated = true; break; }
                                     TSOCKET_MESSAGE_STRING_HEARD_INF m_cmdMessage = (TSOCKET_MESSAGE_STRING_HEARD_INF)Marshal.PtrToStructure(Marshal.UnsafeAddrOfPinnedArrayElement(bytes, nOffset), typeof(TSOCKET_MESSAGE_STRING_HEARD_INF));
                                     if (!WithinBuffer(bytes, nOffset + Len_TSOCKET_MESSAGE_STRING_HEARD_INF, m_cmdMessage.Length)) { bTruncated = true; break; }
+                                    nOffset = nOffset + Len_TSOCKET_MESSAGE_STRING_HEARD_INF;
                                     if (m_cmdMessage.Type == 0)
                                     {
-                                        nOffset = nOffset + Len_TSOCKET_MESSAGE_STRING_HEARD_INF;
                                         if (m_cmdMessage.Length > 0)
                                         {
                                             sMessage = Encoding.Default.GetString(bytes, nOffset, (int)m_cmdMessage.Length);
@@ -460,7 +472,7 @@ namespace Milatix.CommandServer
                                 nsCmdType = CommandType.IntPtrTECB_MESSAGE_DC_DEVICE_ESTIMATED_INF;
                                 break;
                             case 0x1050:
-                                nOffset += Len_TECB_COMMAND_SYSTEMTIME;
+                                nOffset += Len_TECB_MESSAGE_HEARD_INF;
                                 pWork = Marshal.UnsafeAddrOfPinnedArrayElement(bytes, nOffset);
                                 nOffset += (int)cmdHead.Length;
                                 nCommandType = 1;
@@ -659,13 +671,14 @@ namespace Milatix.CommandServer
                         break;
                     case CommandType.PCRemoteContorlMetaData:
                         {
-                            nDatasize = Len_TSOCKET_COMMAND_HEARD_INF + Len_TSOCKET_COMMAND_REMOTECTRL_INF + cmd.MetaData.Length;
+                            byte[] text = Encoding.Default.GetBytes(cmd.MetaData);
+                            nDatasize = Len_TSOCKET_COMMAND_HEARD_INF + Len_TSOCKET_COMMAND_REMOTECTRL_INF + text.Length;
                             bytes = new Byte[nDatasize];
                             TSOCKET_COMMAND_HEARD_INF cmdHead = (TSOCKET_COMMAND_HEARD_INF)Marshal.PtrToStructure(Marshal.UnsafeAddrOfPinnedArrayElement(bytes, 0), typeof(TSOCKET_COMMAND_HEARD_INF));
                             cmdHead.ID = 0xFEFCFEFC;
                             cmdHead.BeginLaunch = 1;
                             cmdHead.Type = 0x90;
-                            cmdHead.Length = (uint)(Len_TSOCKET_COMMAND_REMOTECTRL_INF + cmd.MetaData.Length);
+                            cmdHead.Length = (uint)(Len_TSOCKET_COMMAND_REMOTECTRL_INF + text.Length);
                             dataPtr = Marshal.AllocHGlobal(Len_TSOCKET_COMMAND_HEARD_INF);
                             Marshal.StructureToPtr(cmdHead, dataPtr, true);
                             Marshal.Copy(dataPtr, bytes, 0, Len_TSOCKET_COMMAND_HEARD_INF);
@@ -674,12 +687,12 @@ namespace Milatix.CommandServer
                             remote_control.DataType = 0;
                             remote_control.Verify1 = 0x11223344;
                             remote_control.Verify2 = 0xFFEEDDCC;
-                            remote_control.Length = (ushort)cmd.MetaData.Length;
+                            remote_control.Length = (ushort)text.Length;
                             dataPtr = Marshal.AllocHGlobal(Len_TSOCKET_COMMAND_REMOTECTRL_INF);
                             Marshal.StructureToPtr(remote_control, dataPtr, true);
                             Marshal.Copy(dataPtr, bytes, Len_TSOCKET_COMMAND_HEARD_INF, Len_TSOCKET_COMMAND_REMOTECTRL_INF);
                             Marshal.FreeHGlobal(dataPtr);
-                            Array.Copy(Encoding.Default.GetBytes(cmd.MetaData), 0, bytes, Len_TSOCKET_COMMAND_HEARD_INF + Len_TSOCKET_COMMAND_REMOTECTRL_INF, cmd.MetaData.Length);
+                            Array.Copy(text, 0, bytes, Len_TSOCKET_COMMAND_HEARD_INF + Len_TSOCKET_COMMAND_REMOTECTRL_INF, text.Length);
                         }
                         break;
                     case CommandType.PCSetDateTime:
@@ -747,9 +760,9 @@ namespace Milatix.CommandServer
                             cmdHead.BeginLaunch = 1;
                             cmdHead.Type = 0x91;
                             cmdHead.Length = 16;
-                            dataPtr = Marshal.AllocHGlobal(nDatasize);
+                            dataPtr = Marshal.AllocHGlobal(Len_TSOCKET_COMMAND_HEARD_INF);
                             Marshal.StructureToPtr(cmdHead, dataPtr, true);
-                            Marshal.Copy(dataPtr, bytes, 0, nDatasize);
+                            Marshal.Copy(dataPtr, bytes, 0, Len_TSOCKET_COMMAND_HEARD_INF);
                             Marshal.FreeHGlobal(dataPtr);
                         }
                         break;
@@ -762,9 +775,9 @@ namespace Milatix.CommandServer
                             cmdHead.BeginLaunch = 1;
                             cmdHead.Type = 0x92;
                             cmdHead.Length = 16;
-                            dataPtr = Marshal.AllocHGlobal(nDatasize);
+                            dataPtr = Marshal.AllocHGlobal(Len_TSOCKET_COMMAND_HEARD_INF);
                             Marshal.StructureToPtr(cmdHead, dataPtr, true);
-                            Marshal.Copy(dataPtr, bytes, 0, nDatasize);
+                            Marshal.Copy(dataPtr, bytes, 0, Len_TSOCKET_COMMAND_HEARD_INF);
                             Marshal.FreeHGlobal(dataPtr);
                         }
                         break;
@@ -811,14 +824,15 @@ namespace Milatix.CommandServer
                         break;
                     case CommandType.Message:
                         {
-                            nDatasize = Len_TSOCKET_MESSAGE_HEARD_INF + Len_TSOCKET_MESSAGE_STRING_HEARD_INF + cmd.MetaData.Length;
+                            byte[] text = Encoding.Default.GetBytes(cmd.MetaData);
+                            nDatasize = Len_TSOCKET_MESSAGE_HEARD_INF + Len_TSOCKET_MESSAGE_STRING_HEARD_INF + text.Length;
 
                             bytes = new Byte[nDatasize];
                             TSOCKET_MESSAGE_HEARD_INF msg_header = (TSOCKET_MESSAGE_HEARD_INF)Marshal.PtrToStructure(Marshal.UnsafeAddrOfPinnedArrayElement(bytes, 0), typeof(TSOCKET_MESSAGE_HEARD_INF));
                             msg_header.ID = 0xFEFAFEFA;
                             msg_header.BeginLaunch = 1;//BEGIN_LAUNCH;
                             msg_header.Type = 0x0020;
-                            msg_header.Length = (uint)(Len_TSOCKET_MESSAGE_STRING_HEARD_INF + cmd.MetaData.Length);
+                            msg_header.Length = (uint)(Len_TSOCKET_MESSAGE_STRING_HEARD_INF + text.Length);
 
                             dataPtr = Marshal.AllocHGlobal(Len_TSOCKET_MESSAGE_HEARD_INF);
                             Marshal.StructureToPtr(msg_header, dataPtr, true);
@@ -829,14 +843,14 @@ namespace Milatix.CommandServer
                             TSOCKET_MESSAGE_STRING_HEARD_INF msg = (TSOCKET_MESSAGE_STRING_HEARD_INF)Marshal.PtrToStructure(Marshal.UnsafeAddrOfPinnedArrayElement(bytes, Len_TSOCKET_MESSAGE_HEARD_INF), typeof(TSOCKET_MESSAGE_STRING_HEARD_INF));
                             msg.Type = 0x01;
                             msg.Icon = 0;
-                            msg.Length = (ushort)cmd.MetaData.Length;
+                            msg.Length = (ushort)text.Length;
                             msg.TextLcdCmd = 1;
 
                             dataPtr = Marshal.AllocHGlobal(Len_TSOCKET_MESSAGE_STRING_HEARD_INF);
                             Marshal.StructureToPtr(msg, dataPtr, true);
                             Marshal.Copy(dataPtr, bytes, Len_TSOCKET_MESSAGE_HEARD_INF, Len_TSOCKET_MESSAGE_STRING_HEARD_INF);
                             Marshal.FreeHGlobal(dataPtr);
-                            Array.Copy(Encoding.Default.GetBytes(cmd.MetaData), 0, bytes, Len_TSOCKET_MESSAGE_HEARD_INF + Len_TSOCKET_MESSAGE_STRING_HEARD_INF, cmd.MetaData.Length);
+                            Array.Copy(text, 0, bytes, Len_TSOCKET_MESSAGE_HEARD_INF + Len_TSOCKET_MESSAGE_STRING_HEARD_INF, text.Length);
                         }//case CommandType.Message:
                         break;
                 }//switch (cmd.CommandType)

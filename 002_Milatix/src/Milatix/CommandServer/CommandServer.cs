@@ -22,7 +22,7 @@ namespace Milatix.CommandServer
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
         public byte[] Reserve1;
         public uint ParaDataLength;  //参数数据长度
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1, ArraySubType = UnmanagedType.LPStruct)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1)]
         public TPARA_UHA_INFO[] ParaUhaInfo;
     }
 

@@ -275,7 +275,7 @@ namespace Milatix.CommandServer
         /// A change to TPARA_ETHERNET_INF changes what is marshaled here, and so the offset of
         /// every field from nStartMenu on.
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1, ArraySubType = UnmanagedType.LPStruct)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1)]
         public TPARA_ETHERNET_INF[] EthernetInf;
         public uint nStartMenu;
         public uint NetRatioHead;
