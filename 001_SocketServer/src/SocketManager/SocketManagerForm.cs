@@ -2039,7 +2039,8 @@ namespace SocketManager
             // Record which port was selected (if any)
             string selected = RefreshComPortList(cmbPortName.Items.Cast<string>(), cmbPortName.SelectedItem as string, comport.IsOpen);
 
-            // if there was an update, or the last port is gone, then update the control showing the user the list of port names
+            // if there was an update, or the last port is gone, then update the control showing the
+            // user the list of port names
             if (!string.IsNullOrEmpty(selected) || SerialPort.GetPortNames().Length == 0)
             {
                 cmbPortName.Items.Clear();
