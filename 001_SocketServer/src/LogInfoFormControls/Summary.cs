@@ -83,9 +83,7 @@ namespace LogInfoFormControls
         {
             // The end time stays at default(DateTime) until SetEndDatetime is called, so the span
             // is negative before then.
-            TimeSpan tSpan = new TimeSpan(mEndDatetime.Ticks - mStartDatetime.Ticks);
-
-            return tSpan;
+            return new TimeSpan(mEndDatetime.Ticks - mStartDatetime.Ticks);
         }
 
         public void SetEndDatetime(DateTime tDatetime)
@@ -334,8 +332,7 @@ namespace LogInfoFormControls
             switch (eType)
             {
                 case SummaryItemType.StartDatetime:
-                    DateTime tDatetime = tItem.GetStartDatetime();
-                    sContent = tDatetime.ToString("yyyy/MM/dd HH:mm:ss ffff");
+                    sContent = tItem.GetStartDatetime().ToString("yyyy/MM/dd HH:mm:ss ffff");
                     break;
                 case SummaryItemType.EndDatetime:
                     sContent = tItem.GetEndDatetime().ToString("yyyy/MM/dd HH:mm:ss ffff");
@@ -368,10 +365,7 @@ namespace LogInfoFormControls
         {
             Boolean bRest = false;
 
-            DateTime tNow = DateTime.Now;
-            string tNowString = tNow.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
-
-            String sSummaryFilename = tNowString;
+            String sSummaryFilename = DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
             String sGuidSummaryFilename;
             if (mName.IndexOf(sSummaryFilename) == -1)
             {
@@ -479,8 +473,7 @@ namespace LogInfoFormControls
             String sContent = "";
 
             /* Get Title */
-            DateTime tDatetime = tItem.GetStartDatetime();
-            sContentTemp = tDatetime.ToString("yyyy/MM/dd HH:mm:ss ffff");
+            sContentTemp = tItem.GetStartDatetime().ToString("yyyy/MM/dd HH:mm:ss ffff");
             sContent = sContent + "Start Datetime : " + sContentTemp + "\n";
 
             sContentTemp = tItem.GetExcuteFunction();
