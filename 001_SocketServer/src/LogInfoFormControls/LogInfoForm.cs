@@ -1376,24 +1376,24 @@ namespace LogInfoFormControls
                                     m_PartitionInfoEndFlag = true;
                                     int iCount = 0;
                                     int nCount = 0;
-                                    String sh = "";
-                                    String si = "";
-                                    String sj = "";
-                                    String sk = "";
-                                    String sl = "";
-                                    String sm = "";
-                                    String so = "";
-                                    String sp = "";
-                                    String sq = "";
+                                    String sLogIndex = "";
+                                    String sPartType = "";
+                                    String sFileSystem = "";
+                                    String sStart = "";
+                                    String sEnd = "";
+                                    String sSector = "";
+                                    String sRow = "";
+                                    String sData = "";
+                                    String sPartitionInfo = "";
                                     // Each partition record was built as "<index/type
                                     // line>,<start/end line>;". Splitting on ';' then ',' should
                                     // give 6 "key : value" fields. A record is printed only when
                                     // all 6 split into exactly two parts on ':', so values
                                     // containing ':' drop the row.
                                     String[] sLines = m_PartitionInformation.Split(sSeparator1, StringSplitOptions.RemoveEmptyEntries);
-                                    foreach (String s1 in sLines)
+                                    foreach (String sRecord in sLines)
                                     {                                        
-                                        String[] sArray = s1.Split(sSeparator2, StringSplitOptions.RemoveEmptyEntries);
+                                        String[] sArray = sRecord.Split(sSeparator2, StringSplitOptions.RemoveEmptyEntries);
                                         if (sArray.Length == 6)
                                         {
                                             iCount = 0;
@@ -1403,39 +1403,39 @@ namespace LogInfoFormControls
                                                 if (sArray1.Length == 2)
                                                 {
                                                     iCount++;
-                                                    String s3 = sArray1[0].Trim();
-                                                    String s4 = sArray1[1].Trim();
-                                                    switch (s3)
+                                                    String sKey = sArray1[0].Trim();
+                                                    String sValue = sArray1[1].Trim();
+                                                    switch (sKey)
                                                     {
                                                         case "Log Index":
-                                                            sh = String.Format("{0, 2}", s4);
+                                                            sLogIndex = String.Format("{0, 2}", sValue);
                                                             break;
                                                         case "Partition Type":
                                                             // "Partition Type" holds the type and file system
                                                             // separated by a space. For example, "07 NTFS"
                                                             // becomes "  07" and "    NTFS". Without a space,
                                                             // the previous row's values are reused.
-                                                            if (s4.IndexOf(" ") != -1)
+                                                            if (sValue.IndexOf(" ") != -1)
                                                             {
-                                                                si = s4.Substring(0, s4.IndexOf(" "));
-                                                                si = si.Trim();
-                                                                si = String.Format("{0, 4}", si);
-                                                                sj = s4.Substring(s4.IndexOf(" ") + 1);
-                                                                sj = sj.Trim();
-                                                                sj = String.Format("{0, 8}", sj);
+                                                                sPartType = sValue.Substring(0, sValue.IndexOf(" "));
+                                                                sPartType = sPartType.Trim();
+                                                                sPartType = String.Format("{0, 4}", sPartType);
+                                                                sFileSystem = sValue.Substring(sValue.IndexOf(" ") + 1);
+                                                                sFileSystem = sFileSystem.Trim();
+                                                                sFileSystem = String.Format("{0, 8}", sFileSystem);
                                                             }
                                                             break;
                                                         case "Start":
-                                                            sk = String.Format("{0,-10}", s4);
+                                                            sStart = String.Format("{0,-10}", sValue);
                                                             break;
                                                         case "End":
-                                                            sl = String.Format("{0,-10}", s4);
+                                                            sEnd = String.Format("{0,-10}", sValue);
                                                             break;
                                                         case "Sector":
-                                                            sm = String.Format("{0,-10}", s4);
+                                                            sSector = String.Format("{0,-10}", sValue);
                                                             break;
                                                         case "Data":
-                                                            sp = String.Format("{0,-10}", s4);
+                                                            sData = String.Format("{0,-10}", sValue);
                                                             break;
                                                         default:
                                                             break;
@@ -1444,17 +1444,17 @@ namespace LogInfoFormControls
                                             }
                                             if (iCount == 6)
                                             {
-                                                so = sh + " " + si + " " + sj + " " + sk + " " + sl + " " + sm + sp;
+                                                sRow = sLogIndex + " " + sPartType + " " + sFileSystem + " " + sStart + " " + sEnd + " " + sSector + sData;
                                                 // The column header is put in front of the first
                                                 // accepted row only. If no row qualifies, the host
                                                 // receives an empty string.
                                                 if (nCount == 0)
                                                 {
-                                                    sq = "Id Type File.Sys Part.Start  Part.End   Part.Len  Used.Data \n------------------------------------------------------------\n" + so;
+                                                    sPartitionInfo = "Id Type File.Sys Part.Start  Part.End   Part.Len  Used.Data \n------------------------------------------------------------\n" + sRow;
                                                 }
                                                 else
                                                 {
-                                                    sq += "\n" + so;
+                                                    sPartitionInfo += "\n" + sRow;
                                                 }
                                                 nCount++;
                                             }
@@ -1462,7 +1462,7 @@ namespace LogInfoFormControls
                                     }
                                     if (this.OnEventPartitionInformation != null)
                                     {
-                                        this.OnEventPartitionInformation(sq);
+                                        this.OnEventPartitionInformation(sPartitionInfo);
                                     }
                                 }
                                 // Between the START and END markers, the index/type line ends with
@@ -1505,17 +1505,17 @@ namespace LogInfoFormControls
                                     // ':'. Entries with other than two parts are dropped, and so
                                     // is the "BI" prefix entry. The rest are sorted by key and
                                     // stored as "key => value" lines.
-                                    foreach (String s1 in m_Parameter.Split(sSeparator2, StringSplitOptions.RemoveEmptyEntries))
+                                    foreach (String sEntry in m_Parameter.Split(sSeparator2, StringSplitOptions.RemoveEmptyEntries))
                                     {
-                                        String[] sArray = s1.Split(sSeparator3, StringSplitOptions.RemoveEmptyEntries);
+                                        String[] sArray = sEntry.Split(sSeparator3, StringSplitOptions.RemoveEmptyEntries);
                                         if (sArray.Length == 2)
                                         {
-                                            String s2 = sArray[0].Trim();
-                                            String s3 = sArray[1].Trim();
-                                            if (s2 != "BI")
+                                            String sKey = sArray[0].Trim();
+                                            String sValue = sArray[1].Trim();
+                                            if (sKey != "BI")
                                             {
-                                                sArray[0] = s2;
-                                                sArray[1] = s3;
+                                                sArray[0] = sKey;
+                                                sArray[1] = sValue;
                                                 pArray.Add(sArray);
                                             }
                                         }
@@ -1691,73 +1691,73 @@ namespace LogInfoFormControls
                     dgSummary.Rows[idx].Cells["EndTime"].Value = "";
                     dgSummary.Rows[idx].Cells["ElapsedTime"].Value = "";
                     dgSummary.Rows[idx].Cells["StartTime"].Value = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
-                    String s1;
+                    String sTemp;
                     long nTotalByte = 0;
                     bool bMachineMax = false;
                     int nPortID = 0;
                     for (int i = 0; i < 9; i++)
                     {
-                        s1 = sParser[i].Value.Replace("(", "");
-                        s1 = s1.Replace(")", "");
-                        s1 = s1.Trim();
+                        sTemp = sParser[i].Value.Replace("(", "");
+                        sTemp = sTemp.Replace(")", "");
+                        sTemp = sTemp.Trim();
                         switch (i)
                         {
                             case 0:
                                 break;
                             case 1:
-                                bMachineMax = int.TryParse(s1, out nPortID);
+                                bMachineMax = int.TryParse(sTemp, out nPortID);
                                 break;
                             case 2:
-                                if (s1.Equals("NML ERASE"))
+                                if (sTemp.Equals("NML ERASE"))
                                 {
-                                    s1 = "NORMAL";
+                                    sTemp = "NORMAL";
                                 }
-                                else if (s1.Equals("NSA ERASE"))
+                                else if (sTemp.Equals("NSA ERASE"))
                                 {
-                                    s1 = "NSA";
+                                    sTemp = "NSA";
                                 }
-                                else if (s1.Equals("DOD ERASE"))
+                                else if (sTemp.Equals("DOD ERASE"))
                                 {
-                                    s1 = "DOD";
+                                    sTemp = "DOD";
                                 }
-                                else if (s1.Equals("SCR ERASE"))
+                                else if (sTemp.Equals("SCR ERASE"))
                                 {
-                                    s1 = "SECURITY";
+                                    sTemp = "SECURITY";
                                 }
-                                else if (s1.Equals("ENH ERASE"))
+                                else if (sTemp.Equals("ENH ERASE"))
                                 {
-                                    s1 = "ENH_SECURITY";
+                                    sTemp = "ENH_SECURITY";
                                 }
-                                else if (s1.Equals("CMB ERASE"))
+                                else if (sTemp.Equals("CMB ERASE"))
                                 {
-                                    s1 = "SECURITY_COMBO";
+                                    sTemp = "SECURITY_COMBO";
                                 }
-                                else if (s1.Equals("SSD ERASE"))
+                                else if (sTemp.Equals("SSD ERASE"))
                                 {
-                                    s1 = "SSD_SPECIAL";
+                                    sTemp = "SSD_SPECIAL";
                                 }
-                                dgSummary.Rows[idx].Cells["EraseMode"].Value = s1;
+                                dgSummary.Rows[idx].Cells["EraseMode"].Value = sTemp;
                                 break;
                             case 3:
-                                dgSummary.Rows[idx].Cells["Interface"].Value = s1;
+                                dgSummary.Rows[idx].Cells["Interface"].Value = sTemp;
                                 break;
                             case 4:
-                                dgSummary.Rows[idx].Cells["Model"].Value = s1;
+                                dgSummary.Rows[idx].Cells["Model"].Value = sTemp;
                                 break;
                             case 5:
-                                dgSummary.Rows[idx].Cells["SerialNumber"].Value = s1;
+                                dgSummary.Rows[idx].Cells["SerialNumber"].Value = sTemp;
                                 break;
                             case 6:
-                                dgSummary.Rows[idx].Cells["Firmware"].Value = s1;
+                                dgSummary.Rows[idx].Cells["Firmware"].Value = sTemp;
                                 break;
                             case 7:
-                                dgSummary.Rows[idx].Cells["BytePerSector"].Value = s1;
-                                Int64.TryParse(s1, out nTotalByte);
+                                dgSummary.Rows[idx].Cells["BytePerSector"].Value = sTemp;
+                                Int64.TryParse(sTemp, out nTotalByte);
                                 break;
                             case 8:
-                                dgSummary.Rows[idx].Cells["Sectors"].Value = s1;
+                                dgSummary.Rows[idx].Cells["Sectors"].Value = sTemp;
                                 long nSectors;
-                                Int64.TryParse(s1, out nSectors);
+                                Int64.TryParse(sTemp, out nSectors);
                                 // Here group 7 (bytes per sector) is parsed before group 8
                                 // (sectors), so the product uses both values. For example, 512 ×
                                 // 1953525168 = 1,000,204,886,016.
@@ -2008,7 +2008,7 @@ namespace LogInfoFormControls
             {
                 # region [BI:01)MA:DP032BB1,MH4021,DQMTHOVC00F09P,]                
                 String sTemp;
-                String s1 = "";
+                String sLogBody = "";
                 String sInnerMachine = "";
                 String sInnerPort = "";
                 int i, nMachine, nPort;
@@ -2019,7 +2019,7 @@ namespace LogInfoFormControls
                     int idx = sParser[i].Index;
                     if (i == 1 && idx > 0 && !String.IsNullOrEmpty(sParser[i].Value))
                     {
-                        s1 = sText.Substring(idx + sParser[i].Value.Length);
+                        sLogBody = sText.Substring(idx + sParser[i].Value.Length);
                     }
                     sTemp = sParser[i].Value.Replace("(", "");
                     sTemp = sTemp.Replace(")", "");
@@ -2058,14 +2058,14 @@ namespace LogInfoFormControls
                         if (m_ChannelLog[nPort] != null)
                         {
                             CreateChannelLogFileName(this.m_ChannelLog[nPort]);
-                            this.m_ChannelLog[nPort].AddLog(s1);
+                            this.m_ChannelLog[nPort].AddLog(sLogBody);
                         }
                     }
                     else if (sText.IndexOf("ENDTASK") != -1)
                     {
                         if (m_ChannelLog[nPort] != null)
                         {
-                            this.m_ChannelLog[nPort].AddLog(s1);
+                            this.m_ChannelLog[nPort].AddLog(sLogBody);
                             System.IO.File.WriteAllLines(m_ChannelLog[nPort].PathFileName, this.m_ChannelLog[nPort].LogList.ToArray());
                         }
                     }
@@ -2073,7 +2073,7 @@ namespace LogInfoFormControls
                     {                        
                         if (m_ChannelLog[nPort] != null)
                         {
-                            this.m_ChannelLog[nPort].AddLog(s1);
+                            this.m_ChannelLog[nPort].AddLog(sLogBody);
                         }
                     }
                 }
