@@ -1692,8 +1692,8 @@ namespace LogInfoFormControls
                     dgSummary.Rows[idx].Cells["ElapsedTime"].Value = "";
                     dgSummary.Rows[idx].Cells["StartTime"].Value = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
                     String sTemp;
-                    long nTotalByte = 0;
-                    bool bMachineMax = false;
+                    long nBytePerSector = 0;
+                    bool bPortIDOK = false;
                     int nPortID = 0;
                     for (int i = 0; i < 9; i++)
                     {
@@ -1705,7 +1705,7 @@ namespace LogInfoFormControls
                             case 0:
                                 break;
                             case 1:
-                                bMachineMax = int.TryParse(sTemp, out nPortID);
+                                bPortIDOK = int.TryParse(sTemp, out nPortID);
                                 break;
                             case 2:
                                 if (sTemp.Equals("NML ERASE"))
@@ -1752,7 +1752,7 @@ namespace LogInfoFormControls
                                 break;
                             case 7:
                                 dgSummary.Rows[idx].Cells["BytePerSector"].Value = sTemp;
-                                Int64.TryParse(sTemp, out nTotalByte);
+                                Int64.TryParse(sTemp, out nBytePerSector);
                                 break;
                             case 8:
                                 dgSummary.Rows[idx].Cells["Sectors"].Value = sTemp;
@@ -1761,16 +1761,16 @@ namespace LogInfoFormControls
                                 // Here group 7 (bytes per sector) is parsed before group 8
                                 // (sectors), so the product uses both values. For example, 512 ×
                                 // 1953525168 = 1,000,204,886,016.
-                                dgSummary.Rows[idx].Cells["Capacity"].Value = DigitalForensics.Tools.ToDecimalPrefixString(nSectors * nTotalByte);
+                                dgSummary.Rows[idx].Cells["Capacity"].Value = DigitalForensics.Tools.ToDecimalPrefixString(nSectors * nBytePerSector);
                                 break;
                         }
                     }
-                    if (bMachineMax)
+                    if (bPortIDOK)
                     {
                         dgSummary.Rows[idx].Cells["Machine"].Value = (nPortID / m_PortsMax + 1).ToString();
                         dgSummary.Rows[idx].Cells["Port"].Value = (nPortID % m_PortsMax + 1).ToString();
                     }
-                    if (bMachineMax && IsChannelIndex(nPortID) && m_ChannelLog[nPortID] != null)
+                    if (bPortIDOK && IsChannelIndex(nPortID) && m_ChannelLog[nPortID] != null)
                     {
                         dgSummary.Rows[idx].Cells["LogPathFile"].Value = m_ChannelLog[nPortID].PathFileName;
                         m_ChannelLog[nPortID].AddLog(sText);
@@ -2101,8 +2101,8 @@ namespace LogInfoFormControls
                     // 解析命令
                     String sTemp;
                     long nSectors = 0;
-                    long nTotalByte = 0;
-                    bool bMachineMax = false;
+                    long nBytePerSector = 0;
+                    bool bPortIDOK = false;
                     int nPortID = 0;
                     int idx = dgSummary.Rows.Add();
                     dgSummary.Rows[idx].Cells["SN"].Value = (idx + 1);
@@ -2187,7 +2187,7 @@ namespace LogInfoFormControls
                                 {
                                     sTemp = "15";
                                 }
-                                bMachineMax = int.TryParse(sTemp, out nPortID);
+                                bPortIDOK = int.TryParse(sTemp, out nPortID);
                                 break;
                             case 1:
                                 dgSummary.Rows[idx].Cells["Model"].Value = sTemp;
@@ -2204,14 +2204,14 @@ namespace LogInfoFormControls
                                 break;
                             case 5:
                                 dgSummary.Rows[idx].Cells["BytePerSector"].Value = sTemp;
-                                Int64.TryParse(sTemp, out nTotalByte);                                
+                                Int64.TryParse(sTemp, out nBytePerSector);                                
                                 break;
                         }
                     }
                     // Capacity = sectors × bytes per sector. For example, 1953525168 × 512 =
                     // 1,000,204,886,016 bytes. A value that fails to parse counts as 0.
-                    dgSummary.Rows[idx].Cells["Capacity"].Value = DigitalForensics.Tools.ToDecimalPrefixString(nSectors * nTotalByte);                                                                
-                    if (bMachineMax)
+                    dgSummary.Rows[idx].Cells["Capacity"].Value = DigitalForensics.Tools.ToDecimalPrefixString(nSectors * nBytePerSector);                                                                
+                    if (bPortIDOK)
                     {
                         // Machine is index / m_PortsMax + 1. Port is "S" for index 0, otherwise
                         // index % m_PortsMax. With m_PortsMax = 8, index 9 gives machine 2, port
@@ -2227,7 +2227,7 @@ namespace LogInfoFormControls
                             dgSummary.Rows[idx].Cells["Port"].Value = (nPortID % m_PortsMax).ToString();
                         }
                     }                    
-                    if (bMachineMax && IsChannelIndex(nPortID) && m_ChannelLog[nPortID] != null)
+                    if (bPortIDOK && IsChannelIndex(nPortID) && m_ChannelLog[nPortID] != null)
                     {
                         dgSummary.Rows[idx].Cells["LogPathFile"].Value = m_ChannelLog[nPortID].PathFileName;
                         m_ChannelLog[nPortID].AddLog(sText);
@@ -2393,9 +2393,9 @@ namespace LogInfoFormControls
                         {
                             bool bNeedUpdate = true;
                             bool bMachineOK = Convert.ToString(row.Cells["Machine"].Value).Equals(sInnerMachine);
-                            bool bFound = Convert.ToString(row.Cells["Port"].Value).Equals(sInnerPort);
+                            bool bPortOK = Convert.ToString(row.Cells["Port"].Value).Equals(sInnerPort);
                             bool bSerial = row.Cells["SerialNumber"].Value.ToString().Equals(sInnerSerialNumber);
-                            if (!bMachineOK || !bFound || !bSerial)
+                            if (!bMachineOK || !bPortOK || !bSerial)
                             {
                                 bNeedUpdate = false;
                             }
@@ -2510,7 +2510,7 @@ namespace LogInfoFormControls
                 }
                 sCheckSum = sText.Substring(index + 10).Trim();
                 sInnerPort = sText.Substring(1, 3).Trim();
-                String sTemp;
+                String sInnerMachine;
                 int nMachineIndex = -1;
                 int nMachine = -1;
                 int nPortIndex = -1;
@@ -2581,7 +2581,7 @@ namespace LogInfoFormControls
                 }
                 if (sInnerPort == "0")
                 {
-                    sTemp = "1";
+                    sInnerMachine = "1";
                     sInnerPort = "S";
                 }
                 else
@@ -2596,7 +2596,7 @@ namespace LogInfoFormControls
                             m_ChannelLog[nMachineIndex].AddLog(sText);
                         }
                     }
-                    sTemp = nMachine.ToString();
+                    sInnerMachine = nMachine.ToString();
                     sInnerPort = nPortIndex.ToString();
                 }
 
@@ -2606,9 +2606,9 @@ namespace LogInfoFormControls
                     if (String.IsNullOrEmpty(row.Cells["Result"].Value.ToString()))
                     {
                         bool bNeedUpdate = true;
-                        bool bMachineOK = Convert.ToString(row.Cells["Machine"].Value).Equals(sTemp);
-                        bool bFound = Convert.ToString(row.Cells["Port"].Value).Equals(sInnerPort);
-                        if (!bMachineOK || !bFound)
+                        bool bMachineOK = Convert.ToString(row.Cells["Machine"].Value).Equals(sInnerMachine);
+                        bool bPortOK = Convert.ToString(row.Cells["Port"].Value).Equals(sInnerPort);
+                        if (!bMachineOK || !bPortOK)
                         {
                             bNeedUpdate = false;
                         }
@@ -2647,7 +2647,7 @@ namespace LogInfoFormControls
                 }
                 sCRC32 = sText.Substring(index + 12).Trim();
                 sInnerPort = sText.Substring(1, 3).Trim();
-                String sTemp;
+                String sInnerMachine;
                 int nMachineIndex = -1;
                 int nMachine = -1;
                 int nPortIndex = -1;
@@ -2718,7 +2718,7 @@ namespace LogInfoFormControls
                 }
                 if (sInnerPort == "0")
                 {
-                    sTemp = "1";
+                    sInnerMachine = "1";
                     sInnerPort = "S";
                 }
                 else
@@ -2733,7 +2733,7 @@ namespace LogInfoFormControls
                             m_ChannelLog[nMachineIndex].AddLog(sText);
                         }
                     }
-                    sTemp = nMachine.ToString();
+                    sInnerMachine = nMachine.ToString();
                     sInnerPort = nPortIndex.ToString();
                 }
 
@@ -2743,9 +2743,9 @@ namespace LogInfoFormControls
                     if (String.IsNullOrEmpty(row.Cells["Result"].Value.ToString()))
                     {
                         bool bNeedUpdate = true;
-                        bool bMachineOK = Convert.ToString(row.Cells["Machine"].Value).Equals(sTemp);
-                        bool bFound = Convert.ToString(row.Cells["Port"].Value).Equals(sInnerPort);
-                        if (!bMachineOK || !bFound)
+                        bool bMachineOK = Convert.ToString(row.Cells["Machine"].Value).Equals(sInnerMachine);
+                        bool bPortOK = Convert.ToString(row.Cells["Port"].Value).Equals(sInnerPort);
+                        if (!bMachineOK || !bPortOK)
                         {
                             bNeedUpdate = false;
                         }
@@ -2897,7 +2897,7 @@ namespace LogInfoFormControls
                 {
                     String sTemp;
                     bool bFound = false;
-                    int nMachine = 0;
+                    int nPort = 0;
                     for (int i = 0; i < 9; i++)
                     {
                         sTemp = sParser[i].Value.Replace("(", "");
@@ -2908,7 +2908,7 @@ namespace LogInfoFormControls
                             case 0:
                                 break;
                             case 1:
-                                bFound = int.TryParse(sTemp, out nMachine);
+                                bFound = int.TryParse(sTemp, out nPort);
                                 break;
                             case 2:
                                 break;
@@ -2924,22 +2924,22 @@ namespace LogInfoFormControls
                                 break;
                         }
                     }
-                    if (bFound && IsChannelIndex(nMachine) && m_ChannelLog[nMachine] != null)
+                    if (bFound && IsChannelIndex(nPort) && m_ChannelLog[nPort] != null)
                     {
                         // SummaryIndex is a cell on the host's device row, set by AppendSummaryE1.
                         // It links the device row to its summary row. Both indexes must stay
                         // valid, so rows must not be removed from dgSummary between these calls.
-                        if (IsDeviceIndex(nMachine) && m_DeviceRows[nMachine].Cells["SummaryIndex"].Value != null)
+                        if (IsDeviceIndex(nPort) && m_DeviceRows[nPort].Cells["SummaryIndex"].Value != null)
                         {
-                            int nIndex = (int)m_DeviceRows[nMachine].Cells["SummaryIndex"].Value;
-                            dgSummary.Rows[nIndex].Cells["LogPathFile"].Value = this.m_ChannelLog[nMachine].PathFileName;
+                            int nIndex = (int)m_DeviceRows[nPort].Cells["SummaryIndex"].Value;
+                            dgSummary.Rows[nIndex].Cells["LogPathFile"].Value = this.m_ChannelLog[nPort].PathFileName;
                         }
 
                         #region [Write Detail Log]
 
                         try
                         {
-                            this.m_ChannelLog[nMachine].AddLog(sText);
+                            this.m_ChannelLog[nPort].AddLog(sText);
                         }
                         catch (Exception ioexp)
                         {
@@ -3010,7 +3010,7 @@ namespace LogInfoFormControls
             {
                 // 解析命令
                 String sTemp;                
-                int nMachine = -1;
+                int nPort = -1;
                 bool bResponse = false;
                 for (int i = 0; i < 6; i++)
                 {
@@ -3022,21 +3022,21 @@ namespace LogInfoFormControls
                         case 0:
                             break;
                         case 1:
-                            bResponse = int.TryParse(sTemp, out nMachine);
+                            bResponse = int.TryParse(sTemp, out nPort);
                             break;                        
                     }
                 }
 
                 // 搜尋Summary和Channe Log
-                if (bResponse && nMachine >= 0 && nMachine < 120)
+                if (bResponse && nPort >= 0 && nPort < 120)
                 {
-                    if (m_ChannelLog[nMachine] != null)
+                    if (m_ChannelLog[nPort] != null)
                     {
-                        m_ChannelLog[nMachine].AddLog(sText);
+                        m_ChannelLog[nPort].AddLog(sText);
                     }
-                    if (IsDeviceIndex(nMachine) && m_DeviceRows[nMachine].Cells["SummaryIndex"].Value != null)
+                    if (IsDeviceIndex(nPort) && m_DeviceRows[nPort].Cells["SummaryIndex"].Value != null)
                     {
-                        int nIndex = (int)m_DeviceRows[nMachine].Cells["SummaryIndex"].Value;
+                        int nIndex = (int)m_DeviceRows[nPort].Cells["SummaryIndex"].Value;
                         if (dgSummary.Rows[nIndex].Cells["LogPathFile"].Value != null)
                         {
                             if (dgSummary.Rows[nIndex].Cells["LogPathFile"].Value.ToString().Length > 0)
