@@ -712,7 +712,6 @@ namespace LogInfoFormControls
         {
             if ((sender as System.IO.Ports.SerialPort).BytesToRead > 0)
             {
-                System.IO.Ports.SerialPort sp = ((System.IO.Ports.SerialPort)sender);
                 string dataReceived = (sender as System.IO.Ports.SerialPort).ReadExisting();
                 string sMessage = null;                                
                 int idx = dataReceived.LastIndexOf('\n');
@@ -796,9 +795,7 @@ namespace LogInfoFormControls
                 // so the terminal starts with this task.
                 if (lines[i].IndexOf("###STARTTASK") >= 0)
                 {
-                    String sOutput;
-                    sOutput = "@@SDT@@=\"" + String.Format("{0:yyyyMMdd-HHmmss}", DateTime.Now) + "\"\n";
-                    SendData(sOutput, true);
+                    SendData("@@SDT@@=\"" + String.Format("{0:yyyyMMdd-HHmmss}", DateTime.Now) + "\"\n", true);
                     m_SummaryStartFlag = false;
                     m_SummaryEndFlag = false;
                     m_PartitionInfoStartFlag = false;
@@ -1236,12 +1233,10 @@ namespace LogInfoFormControls
                                 if (sText.IndexOf("##BOOTSTART::") != -1)
                                 {
                                     // 回應開機資訊
-                                    String sOutput;
                                     // The machine's boot announcement is answered with the host
                                     // clock in the same @@SDT@@ form used on connect and at
                                     // ###STARTTASK.
-                                    sOutput = "@@SDT@@=\"" + String.Format("{0:yyyyMMdd-HHmmss}", DateTime.Now) + "\"\n";
-                                    SendData(sOutput, true);                                    
+                                    SendData("@@SDT@@=\"" + String.Format("{0:yyyyMMdd-HHmmss}", DateTime.Now) + "\"\n", true);                                    
 
                                     String[] sParser;
                                     // Split on "::". Exactly 7 parts are expected: product at 1,
@@ -3684,7 +3679,7 @@ namespace LogInfoFormControls
             }
             else
             {
-                bSummaryPath = Directory.Exists(this.m_SummaryPath); ;
+                bSummaryPath = Directory.Exists(this.m_SummaryPath);
                 if (bSummaryPath)
                 {
                     pathFileName = this.m_SummaryPath + "\\" + this.m_SummaryFileName;
@@ -3933,7 +3928,6 @@ namespace LogInfoFormControls
                     }
                     catch (Exception exp)
                     {
-                        String sTmp = exp.Message;
                     }
                 }
                 return 0;
@@ -3962,8 +3956,7 @@ namespace LogInfoFormControls
             if (this.m_Comport == null || (this.m_Comport != null && !this.m_Comport.Comport.IsOpen))
             {
                 String sPortName = pComportSetting.sPortName;
-                String sAliasName = "FAKE";
-                this.m_sAliasName = sAliasName;
+                this.m_sAliasName = "FAKE";
                 this.m_sPrefix = pComportSetting.sPrefix;
                 this.m_sLogPath = pComportSetting.sPath;
                 this.m_bRecordWithDate = pComportSetting.bUseDate;
@@ -4034,11 +4027,8 @@ namespace LogInfoFormControls
                     this.m_Comport.Comport.DiscardInBuffer();
                     this.m_Comport.Comport.DiscardOutBuffer();
 
-                    String sOutput;
-                    sOutput = "@@SDT@@=\"" + String.Format("{0:yyyyMMdd-HHmmss}", DateTime.Now) + "\"\n";
-                    SendData(sOutput, true);                    
-                    sOutput = "@@CMD@@=\"SYSTEM INF\"\n";
-                    SendData(sOutput, true);
+                    SendData("@@SDT@@=\"" + String.Format("{0:yyyyMMdd-HHmmss}", DateTime.Now) + "\"\n", true);                    
+                    SendData("@@CMD@@=\"SYSTEM INF\"\n", true);
                 }
                 else
                 {
@@ -4087,9 +4077,7 @@ namespace LogInfoFormControls
                 }
             }
 
-            String sPortName = pComportSetting.sPortName;
-            String sAliasName = "FAKE";
-            this.m_sAliasName = sAliasName;
+            this.m_sAliasName = "FAKE";
             this.m_sPrefix = pComportSetting.sPrefix;
             this.m_sLogPath = pComportSetting.sPath;
             this.m_bRecordWithDate = pComportSetting.bUseDate;
