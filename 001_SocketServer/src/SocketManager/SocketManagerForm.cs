@@ -415,7 +415,7 @@ namespace SocketManager
                                                 // not already Completed and its result is not
                                                 // AllPass. Once either holds, the slot's current
                                                 // state and result are kept.
-                                                if ((StateType)recMachineInfo.mediaInfo[nSlotID].state != ShareMemLib.StateType.Completed && recMachineInfo.mediaInfo[nSlotID].result != ShareMemLib.ResultType.AllPass)
+                                                if (recMachineInfo.mediaInfo[nSlotID].state != ShareMemLib.StateType.Completed && recMachineInfo.mediaInfo[nSlotID].result != ShareMemLib.ResultType.AllPass)
                                                 {
                                                     recMachineInfo.mediaInfo[nSlotID].state = ShareMemLib.StateType.Completed;
                                                     recMachineInfo.mediaInfo[nSlotID].result = ShareMemLib.ResultType.AllPass;
@@ -430,7 +430,7 @@ namespace SocketManager
                                                 // result yet.
                                                 if (recMachineInfo.usedFlag == UsedType.StoppingProcess)
                                                 {
-                                                    if ((StateType)recMachineInfo.mediaInfo[nSlotID].state != ShareMemLib.StateType.Completed && recMachineInfo.mediaInfo[nSlotID].result != ShareMemLib.ResultType.AllFailed)
+                                                    if (recMachineInfo.mediaInfo[nSlotID].state != ShareMemLib.StateType.Completed && recMachineInfo.mediaInfo[nSlotID].result != ShareMemLib.ResultType.AllFailed)
                                                     {
                                                         recMachineInfo.mediaInfo[nSlotID].state = ShareMemLib.StateType.Completed;
                                                         recMachineInfo.mediaInfo[nSlotID].result = ShareMemLib.ResultType.AllFailed;
@@ -1177,8 +1177,7 @@ namespace SocketManager
 
                         // Channel Number
                         // Slot 0 = DcDeviceID = 0 => ChannelNumber = 1
-                        int nSlotID = -1;
-                        nSlotID = recStatusInfo.DcDeviceID;
+                        int nSlotID = recStatusInfo.DcDeviceID;
                         // Out-of-range device IDs are dropped before anything is written or
                         // raised.
                         if (nSlotID < 0 || nSlotID >= recMachineInfo.mediaInfo.Length)
@@ -1259,9 +1258,8 @@ namespace SocketManager
 
                             // Channel Number
                             // Slot 0 = DcDeviceID = 0 => ChannelNumber = 1
-                            byte nSlotID = 0;
                             // DcDeviceID is a byte, so only the upper bound needs checking.
-                            nSlotID = recStatusInfo.DcDeviceID;
+                            byte nSlotID = recStatusInfo.DcDeviceID;
                             if (nSlotID >= recMachineInfo.mediaInfo.Length)
                             {
                                 return;
@@ -1396,8 +1394,7 @@ namespace SocketManager
                         }
                         ShareMemLib.MachineInfo recMachineInfo = (ShareMemLib.MachineInfo)Marshal.PtrToStructure(pMachineInfoIntPtr, typeof(ShareMemLib.MachineInfo));
 
-                        byte deviceId = 0;
-                        deviceId = recEstimatedInfo.DcDeviceID;
+                        byte deviceId = recEstimatedInfo.DcDeviceID;
                         if (deviceId >= recMachineInfo.mediaInfo.Length)
                         {
                             return;
@@ -1722,7 +1719,6 @@ namespace SocketManager
         /// </summary>
         public bool CreateServer()
         {
-            bool bResult = true;
             this.pServer = new LanbeTra.MyServer();
             #region Server event ==============
             this.pServer.OnCreateClient += new EventHandler(this.Server_OnCreateClient);
@@ -1733,7 +1729,7 @@ namespace SocketManager
             this.pServer.OnReceivedIntPtrClient += new EventHandler(this.Server_OnReceivedIntPtrClient);
             this.pServer.OnReceivedUnknowClient += new EventHandler(this.Server_OnReceivedUnknowClient);
             #endregion
-            return bResult;
+            return true;
         }
         private void comboBoxSocketIP_SelectedIndexChanged(object sender, EventArgs e)
         {
