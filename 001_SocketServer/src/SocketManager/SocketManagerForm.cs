@@ -2111,20 +2111,17 @@ namespace SocketManager
             if (m_bCloseForm == true) return;
             btnOpenPort.Invoke((EventHandler)delegate
             {
-                string sCtrlText = "";
                 // 2022/08/02 - Set button text and UI status.
                 if (ComportIsOpen)
                 {
                     btnOpenPort.Tag = 1;
-                    sCtrlText = ControlManager.ChangeLanguage.Language.ApplyLanguage("CtrlText1");
-                    btnOpenPort.Text = sCtrlText;
+                    btnOpenPort.Text = ControlManager.ChangeLanguage.Language.ApplyLanguage("CtrlText1");
                     this.Hide();
                 }
                 else
                 {
                     btnOpenPort.Tag = 0;
-                    sCtrlText = ControlManager.ChangeLanguage.Language.ApplyLanguage("CtrlText2");
-                    btnOpenPort.Text = sCtrlText;
+                    btnOpenPort.Text = ControlManager.ChangeLanguage.Language.ApplyLanguage("CtrlText2");
                     this.UI_MachineInfo(null);
                 }
                 this.textBoxPrefix.Enabled = !ComportIsOpen;
@@ -2284,16 +2281,13 @@ namespace SocketManager
         /// </summary>
         private void btnOpenPort_TextChanged(object sender, EventArgs e)
         {
-            string sCtrlText = "";
             if ((int)(this.btnOpenPort.Tag) == 1)
             {
-                sCtrlText = ControlManager.ChangeLanguage.Language.ApplyLanguage("CtrlText1");
-                this.btnOpenPort.Text = sCtrlText;
+                this.btnOpenPort.Text = ControlManager.ChangeLanguage.Language.ApplyLanguage("CtrlText1");
             }
             else
             {
-                sCtrlText = ControlManager.ChangeLanguage.Language.ApplyLanguage("CtrlText2");
-                this.btnOpenPort.Text = sCtrlText;
+                this.btnOpenPort.Text = ControlManager.ChangeLanguage.Language.ApplyLanguage("CtrlText2");
             }
         }
         #endregion
