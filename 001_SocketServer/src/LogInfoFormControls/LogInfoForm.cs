@@ -3200,19 +3200,19 @@ namespace LogInfoFormControls
         {
             # region [ToCSV]
             String strLine = "";
-            String nItemHeadValue = "";
+            String sField = "";
             for (int i = 0; i < dGV.Columns.Count; i++)
             {
                 Application.DoEvents();
                 if (dGV.Columns[i].Visible)
                 {
-                    nItemHeadValue = Convert.ToString(dGV.Columns[i].HeaderText) + ",";                                        
-                    strLine = strLine + nItemHeadValue;
+                    sField = Convert.ToString(dGV.Columns[i].HeaderText) + ",";                                        
+                    strLine = strLine + sField;
                 }
                 else if (dGV.Columns[i].HeaderText == "LogPathFile")
                 {
-                    nItemHeadValue = Convert.ToString(dGV.Columns[i].HeaderText) + ",";                    
-                    strLine = strLine + nItemHeadValue;
+                    sField = Convert.ToString(dGV.Columns[i].HeaderText) + ",";                    
+                    strLine = strLine + sField;
                 }
             }
             if (strLine.Length > 0)
@@ -3232,8 +3232,8 @@ namespace LogInfoFormControls
                     Application.DoEvents();
                     if (dGV.Rows[i].Cells[j].Visible)
                     {
-                        nItemHeadValue = Convert.ToString(dGV.Rows[i].Cells[j].Value) + ",";                        
-                        sItemValue = sItemValue + nItemHeadValue;
+                        sField = Convert.ToString(dGV.Rows[i].Cells[j].Value) + ",";                        
+                        sItemValue = sItemValue + sField;
                     }
                     else if(dGV.Columns[dGV.Rows[i].Cells[j].ColumnIndex].HeaderText == "LogPathFile")
                     {
@@ -3243,8 +3243,8 @@ namespace LogInfoFormControls
                         }
                         else
                         {
-                            nItemHeadValue = Convert.ToString(dGV.Rows[i].Cells["LogPathFile"].Value) + ",";
-                            sItemValue = sItemValue + nItemHeadValue;
+                            sField = Convert.ToString(dGV.Rows[i].Cells["LogPathFile"].Value) + ",";
+                            sItemValue = sItemValue + sField;
                         }                        
                     }
                 }
@@ -3544,10 +3544,10 @@ namespace LogInfoFormControls
                 {
                     if (dgSummary.Rows[e.RowIndex].Cells["LogPathFile"].Value != null)
                     {
-                        string buttonValue = dgSummary.Rows[e.RowIndex].Cells["LogPathFile"].Value.ToString();
-                        if (buttonValue.Length > 0 && File.Exists(buttonValue))
+                        string sLogPathFile = dgSummary.Rows[e.RowIndex].Cells["LogPathFile"].Value.ToString();
+                        if (sLogPathFile.Length > 0 && File.Exists(sLogPathFile))
                         {
-                            System.Diagnostics.Process.Start("notepad.exe", buttonValue);
+                            System.Diagnostics.Process.Start("notepad.exe", sLogPathFile);
                         }
                     }
                 }
