@@ -3638,7 +3638,7 @@ namespace LogInfoFormControls
         public void ContextMenuStrip_Opening(Object sender, CancelEventArgs e)
         {
             System.Windows.Forms.ContextMenuStrip target = (System.Windows.Forms.ContextMenuStrip)sender;
-            string pathFileName, fullPath;
+            string pathFileName;
             String sLogPath = null;
             if (String.IsNullOrEmpty(m_sPrefix))
             {
