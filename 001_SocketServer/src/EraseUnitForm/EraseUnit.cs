@@ -1190,8 +1190,7 @@ namespace EraseUnitForm
         /// </summary>
         public void DeviceInfoBegin()
         {
-            DataGridViewRow row;
-            row = this.m_Row;
+            DataGridViewRow row = this.m_Row;
             this.Update_StartButton(false);
             this.Update_StopButton(true);
             this.Update_ClearButton(false);
@@ -1207,12 +1206,11 @@ namespace EraseUnitForm
                 this.Update_Firmware("");
                 this.Update_EraseMode("");
             }
-            string text1;
-            text1 = "";
+            string sEraseMode = "";
             if (row.Cells["EraseMode"].Value != null)
             {
-                text1 = row.Cells["EraseMode"].Value.ToString();
-                this.Update_EraseMode(text1);
+                sEraseMode = row.Cells["EraseMode"].Value.ToString();
+                this.Update_EraseMode(sEraseMode);
             }
             if (row.Cells["Interface"].Value != null)
             {
@@ -1234,28 +1232,16 @@ namespace EraseUnitForm
             {
                 this.Update_Firmware(row.Cells["Firmware"].Value.ToString());
             }
-            string text2;
             // The Sectors cell must hold a value, since ToString is called on it. A non-numeric
             // value leaves m_ProgressNumber at 0 and the flag false.
-            text2 = row.Cells["Sectors"].Value.ToString();
-            bool flag1;
-            flag1 = ulong.TryParse(text2, out this.m_ProgressNumber);
-            bool flag2;
-            flag2 = string.IsNullOrEmpty(text1);
-            string.IsNullOrEmpty(this.labelTransferType.Text);
-            bool flag4;
-            // The Update helpers run synchronously through Invoke, so these text boxes already
-            // hold the new row values.
-            flag4 = string.IsNullOrEmpty(this.textBoxModel.Text);
-            bool flag5;
-            flag5 = string.IsNullOrEmpty(this.textBoxSerial.Text);
-            bool flag6;
-            flag6 = string.IsNullOrEmpty(this.textBoxCapacity.Text);
-            bool flag7;
-            flag7 = string.IsNullOrEmpty(this.textBoxFirmware.Text);
+            bool bSectorsParsed = ulong.TryParse(row.Cells["Sectors"].Value.ToString(), out this.m_ProgressNumber);
             // Device info counts as complete only when mode, model, serial, capacity and firmware
-            // are all non-empty and Sectors parsed. Otherwise Start is offered again.
-            if ((!(flag2 || flag4 || (flag5 || (flag6 || (flag7 || (flag1 == false)))))))
+            // are all non-empty and Sectors parsed. Otherwise Start is offered again. The Update
+            // helpers run synchronously through Invoke, so the text boxes already hold the new row
+            // values.
+            if (!(string.IsNullOrEmpty(sEraseMode) || string.IsNullOrEmpty(this.textBoxModel.Text)
+                || string.IsNullOrEmpty(this.textBoxSerial.Text) || string.IsNullOrEmpty(this.textBoxCapacity.Text)
+                || string.IsNullOrEmpty(this.textBoxFirmware.Text) || !bSectorsParsed))
             {
                 this.m_DeviceInfo = true;
                 // The parsed sector count serves both as the progress total and as the capacity.
@@ -1347,33 +1333,32 @@ namespace EraseUnitForm
                 {
                     this.Update_TableLayoutPanelUnit_ProgressBar_Remove();
                     this.Update_TableLayoutPanelUnit_LabelMessage_Add();
-                    string text;
-                    text = pRow.Cells["Result"].Value.ToString();
+                    string sResult = pRow.Cells["Result"].Value.ToString();
                     // "Fail" must match case exactly. The other results are matched ignoring case.
                     // Unrecognised text is shown in red without setting any outcome flag.
-                    if (string.Compare(text, "Fail", false) == 0)
+                    if (string.Compare(sResult, "Fail", false) == 0)
                     {
                         this.Failed = true;
-                        this.Update_LabelMessage(text, Color.Red);
+                        this.Update_LabelMessage(sResult, Color.Red);
                     }
-                    else if (string.Compare(text, "Pass", true) == 0)
+                    else if (string.Compare(sResult, "Pass", true) == 0)
                     {
                         this.Success = true;
-                        this.Update_LabelMessage(text, Color.Green);
+                        this.Update_LabelMessage(sResult, Color.Green);
                     }
-                    else if (string.Compare(text, "Cancel by User", true) == 0)
+                    else if (string.Compare(sResult, "Cancel by User", true) == 0)
                     {
                         this.Cancel = true;
-                        this.Update_LabelMessage(text, Color.Red);
+                        this.Update_LabelMessage(sResult, Color.Red);
                     }
-                    else if (string.Compare(text, "Empty or Fail", true) == 0)
+                    else if (string.Compare(sResult, "Empty or Fail", true) == 0)
                     {
                         this.m_EmptyFail = true;
-                        this.Update_LabelMessage(text, Color.Red);
+                        this.Update_LabelMessage(sResult, Color.Red);
                     }
                     else
                     {
-                        this.Update_LabelMessage(text, Color.Red);
+                        this.Update_LabelMessage(sResult, Color.Red);
                     }
                 }
             }));
@@ -1413,9 +1398,7 @@ namespace EraseUnitForm
                     {
                         this.Update_Firmware(pRow.Cells["Firmware"].Value.ToString());
                     }
-                    string text1;
-                    text1 = pRow.Cells["Progress"].Value.ToString();
-                    this.Update_LabelMessage(text1, Color.Black);
+                    this.Update_LabelMessage(pRow.Cells["Progress"].Value.ToString(), Color.Black);
                 }
             }));
         }
