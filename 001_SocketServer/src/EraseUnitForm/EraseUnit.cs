@@ -1570,36 +1570,31 @@ namespace EraseUnitForm
             this.Update_TableLayoutPanelUnit_LabelMessage_Add();
             if (this.m_LabelMessage != null)
             {
-              string text1 = "";
               switch (nResult)
                 {
                     case 0:
                         {
                             this.Failed = true;
-                            text1 = "Fail";
-                            this.Update_LabelMessage(text1, Color.Red);
+                            this.Update_LabelMessage("Fail", Color.Red);
                             return;
                         }
                     case 1:
                         {
                             this.Success = true;
-                            text1 = "Pass";
-                            this.Update_LabelMessage(text1, Color.Green);
+                            this.Update_LabelMessage("Pass", Color.Green);
                             this.Update_Progress("100%");
                             return;
                         }
                     case 2:
                         {
                             this.Cancel = true;
-                            text1 = "Cancel by User";
-                            this.Update_LabelMessage(text1, Color.Red);
+                            this.Update_LabelMessage("Cancel by User", Color.Red);
                             return;
                         }
                     case 3:
                         {
                             this.m_EmptyFail = true;
-                            text1 = "Empty or Fail";
-                            this.Update_LabelMessage(text1, Color.Red);
+                            this.Update_LabelMessage("Empty or Fail", Color.Red);
                             return;
                         }
                 }
@@ -1660,32 +1655,26 @@ namespace EraseUnitForm
             this.Update_TableLayoutPanelUnit_LabelMessage_Add();
             if (this.m_LabelMessage != null)
             {
-                string text1;
-                text1 = "";
                 if (nResult == 0)
                 {
                     this.Failed = true;
-                    text1 = "Fail";
-                    this.Update_LabelMessage(text1, Color.Red);
+                    this.Update_LabelMessage("Fail", Color.Red);
                 }
                 else if (nResult == 1)
                 {
                     this.Success = true;
-                    text1 = "Pass";
-                    this.Update_LabelMessage(text1, Color.Green);
+                    this.Update_LabelMessage("Pass", Color.Green);
                     this.Update_Progress("100%");
                 }
                 else if (nResult == 2)
                 {
                     this.Cancel = true;
-                    text1 = "Cancel by User";
-                    this.Update_LabelMessage(text1, Color.Red);
+                    this.Update_LabelMessage("Cancel by User", Color.Red);
                 }
                 else if (nResult == 3)
                 {
                     this.m_EmptyFail = true;
-                    text1 = "Empty or Fail";
-                    this.Update_LabelMessage(text1, Color.Red);
+                    this.Update_LabelMessage("Empty or Fail", Color.Red);
                 }
             }
             this.Update_StartButton(false);
