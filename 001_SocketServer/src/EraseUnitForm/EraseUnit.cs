@@ -1516,22 +1516,21 @@ namespace EraseUnitForm
         {
             if (this.ProgressNumber != 0)
             {
-                decimal num1;
-                // Whole passes plus a fraction. For example, with 600 total and 900 done, num1 is
-                // 1.5. The integer part is 1 and the remainder of 300 raises Step to 2. Progress
+                decimal dProgress;
+                // Whole passes plus a fraction. For example, with 600 total and 900 done, dProgress
+                // is 1.5. The integer part is 1 and the remainder of 300 raises Step to 2. Progress
                 // becomes (150 mod 100), shown as "50.00%". At exactly 600 done, Step is 1 and
                 // Progress is "00.00%".
-                num1 = (decimal)this.ProgressedNumber / this.ProgressNumber;
-                ulong num2;
-                num2 = (ulong)num1;
+                dProgress = (decimal)this.ProgressedNumber / this.ProgressNumber;
+                ulong nStep = (ulong)dProgress;
                 if ((this.ProgressedNumber % this.ProgressNumber) > 0)
                 {
-                    num2 += (ulong)1;
+                    nStep += 1;
                 }
-                num1 = (num1 * ((decimal)100)) % ((decimal)100);
-                this.Row.Cells["Step"].Value = num2;
-                this.Row.Cells["Progress"].Value = num1.ToString("00.00") + "%";
-                this.ProgressedNumber += (ulong)1;
+                dProgress = (dProgress * 100) % 100;
+                this.Row.Cells["Step"].Value = nStep;
+                this.Row.Cells["Progress"].Value = dProgress.ToString("00.00") + "%";
+                this.ProgressedNumber += 1;
                 
             }
         }
