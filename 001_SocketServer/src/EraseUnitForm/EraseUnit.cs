@@ -593,9 +593,9 @@ namespace EraseUnitForm
         {
             this.InitializeComponent();
             this.m_UnitNumber = 0;
-            this.m_ProgressNumber = 0L;
-            this.ProgressedNumber = 0L;
-            this.CapacitySectors = 0L;
+            this.m_ProgressNumber = 0;
+            this.ProgressedNumber = 0;
+            this.CapacitySectors = 0;
             this.m_CapacityUnit = 0;
             this.Result = -1;
             this.Cancel = false;
@@ -1002,9 +1002,9 @@ namespace EraseUnitForm
             this.textBoxSerial.Text = "";
             this.textBoxCapacity.Text = "";
             this.textBoxFirmware.Text = "";
-            this.CapacitySectors = 0L;
-            this.ProgressNumber = 0L;
-            this.ProgressedNumber = 0L;
+            this.CapacitySectors = 0;
+            this.ProgressNumber = 0;
+            this.ProgressedNumber = 0;
             this.btStart.Enabled = true;
             this.btStop.Enabled = false;
             this.btClear.Enabled = false;
@@ -1146,8 +1146,8 @@ namespace EraseUnitForm
                 this.Update_Capacity("");
                 this.Update_Firmware("");
                 this.Update_EraseMode("");
-                this.ProgressNumber = 0L;
-                this.ProgressedNumber = 0L;
+                this.ProgressNumber = 0;
+                this.ProgressedNumber = 0;
                 if (bEnabled)
                 {
                     this.Update_StartButton(true);
