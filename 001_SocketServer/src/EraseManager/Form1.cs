@@ -908,36 +908,36 @@ namespace EraseManager
         {
             EventHandler invoker = delegate
             {
-                string result = "";
-                string result1 = "";
-                string result2 = "";
+                string sProductName = "";
+                string sHardware = "";
+                string sFirmware = "";
 
                 String sTotalPorts = "";
                 String sLanguage = "";
                 //取得ERS Machine System information
-                result = logInfoForm1.GetMachineProductName();
-                result1 = logInfoForm1.GetMachineHardware();
+                sProductName = logInfoForm1.GetMachineProductName();
+                sHardware = logInfoForm1.GetMachineHardware();
       
-                result2 = logInfoForm1.GetMachineFirmware();
+                sFirmware = logInfoForm1.GetMachineFirmware();
                 sLanguage = logInfoForm1.GetMachineLanguage();
 
                 sTotalPorts = logInfoForm1.GetMachineTotalPorts();
                 // All five values must be present. If any one is missing, the caption is reset and
                 // the socket form gets all blanks.
-                if ( !String.IsNullOrEmpty(result) && !String.IsNullOrEmpty(result1) && !String.IsNullOrEmpty(result2) && !String.IsNullOrEmpty(sLanguage) && !String.IsNullOrEmpty(sTotalPorts) )
+                if ( !String.IsNullOrEmpty(sProductName) && !String.IsNullOrEmpty(sHardware) && !String.IsNullOrEmpty(sFirmware) && !String.IsNullOrEmpty(sLanguage) && !String.IsNullOrEmpty(sTotalPorts) )
                 {
-                    int index = result.IndexOf(":");
+                    int index = sProductName.IndexOf(":");
                     // Keeps only the text after the first colon, trimmed. For example, "Product :
                     // X100" becomes "X100". With no colon the whole string is used.
-                    if (index != -1 && index + 1 <= result.Length)
+                    if (index != -1 && index + 1 <= sProductName.Length)
                     {
-                        result = result.Substring(index + 1).Trim();
+                        sProductName = sProductName.Substring(index + 1).Trim();
                     }
 
                     //設定機台名稱於windows form caption上
-                    this.Text = m_OrgFormCaptionText + " - " + result;
+                    this.Text = m_OrgFormCaptionText + " - " + sProductName;
 
-                    pSocketManagerForm.SetSysInfo(result, result1, result2, sTotalPorts, sLanguage);
+                    pSocketManagerForm.SetSysInfo(sProductName, sHardware, sFirmware, sTotalPorts, sLanguage);
                 }
                 else
                 {
