@@ -1062,7 +1062,7 @@ namespace EraseManager
 
         /// <summary>
         /// Progress reports for one slot. The first report of a job sets up the panel, later
-        /// reports only move the counts, and state 244 closes the job.
+        /// reports only move the counts, and state Completed closes the job.
         /// </summary>
         protected void SocketManager_OnReceivedMediaStatus(object sender, EventArgs e)
         {
@@ -1174,9 +1174,9 @@ namespace EraseManager
                 }
             }
 
-            // State 244 ends the job. The countdown is stopped even if the report carries no
-            // counts.
-            if ((int)info.state == 244)
+            // State Completed ends the job. The countdown is stopped even if the report carries
+            // no counts.
+            if (info.state == ShareMemLib.StateType.Completed)
             {
                 // A result is shown only if the job left some trace: sectors copied, a stop time,
                 // or an error code.
