@@ -621,7 +621,7 @@ namespace EraseManager
                     Data.RC_CMD2 = (UInt32)RemoteMetaCmd.RC_CMD2_PROCESS_MODE_CHANNEL_CANCEL;
                     sCommandList = sCommandList + "RC_CMD2 = PROCESS_MODE_CHANNEL_CANCEL" + Environment.NewLine;
 
-                    Data.RC_PMA1 = (UInt32)nTarget;
+                    Data.RC_PMA1 = nTarget;
                     sCommandList = sCommandList + "RC_PMA1 = " + nTarget + Environment.NewLine;
                 }
                 else
@@ -630,10 +630,10 @@ namespace EraseManager
                     sCommandList = sCommandList + "RC_CMD2 = PROCESS_MODE_FULL_ERASE" + Environment.NewLine;
 
                     //Erase operation
-                    Data.RC_PMA1 = (UInt32)nTarget;
+                    Data.RC_PMA1 = nTarget;
                     sCommandList = sCommandList + "RC_PMA1 = " + nTarget + Environment.NewLine;
 
-                    Data.RC_PMA2 = (UInt32)nEraseType;  //nType      :0：快速抹除、1：完全抹除、2：DOD 抹除、3：一般安全抹除、
+                    Data.RC_PMA2 = nEraseType;          //nType      :0：快速抹除、1：完全抹除、2：DOD 抹除、3：一般安全抹除、
                                                         //4：增強型安全抹除、5：綜合式安全抹除、6：SSD 特殊抹除
                     string sType = "Unknown";
                     if (nEraseType == 0)
@@ -983,14 +983,14 @@ namespace EraseManager
             // A model that is blank after trimming falls back to the vendor name for display.
             if (info.Model.Trim().Length == 0)
             {
-                pEraseUnits[info.slotID].Model = ((MediaInfo)sender).Vender;
+                pEraseUnits[info.slotID].Model = info.Vender;
             }
             else
             {
-                pEraseUnits[info.slotID].Model = ((MediaInfo)sender).Model;
+                pEraseUnits[info.slotID].Model = info.Model;
             }
-            pEraseUnits[info.slotID].Serial = ((MediaInfo)sender).Serial;
-            pEraseUnits[info.slotID].Firmware = ((MediaInfo)sender).Firmware;
+            pEraseUnits[info.slotID].Serial = info.Serial;
+            pEraseUnits[info.slotID].Firmware = info.Firmware;
             // A capacity of 0 shows as blank rather than "0".
             if (info.capacity > 0)
             {
