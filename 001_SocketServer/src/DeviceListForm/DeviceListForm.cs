@@ -553,17 +553,11 @@ namespace DeviceListForm
                 return;
             }
 
-            int nIndex;
-            nIndex = this.comboBoxMachine.SelectedIndex;
-            int nMachineIndex = nIndex;
-            nIndex = this.comboBoxChannel.SelectedIndex;
-            int nChannelIndex = nIndex;
-            nIndex = this.comboBoxType.SelectedIndex;
-            int nTypeIndex = nIndex;
-            nIndex = this.cbxExecuteModeFilter.SelectedIndex;
-            int nModeIndex = nIndex;
-            nIndex = this.comboBoxResult.SelectedIndex;
-            int nResultIndex = nIndex;
+            int nMachineIndex = this.comboBoxMachine.SelectedIndex;
+            int nChannelIndex = this.comboBoxChannel.SelectedIndex;
+            int nTypeIndex = this.comboBoxType.SelectedIndex;
+            int nModeIndex = this.cbxExecuteModeFilter.SelectedIndex;
+            int nResultIndex = this.comboBoxResult.SelectedIndex;
 
             // The filter handler runs only when SelectedIndex actually changes. The code moves one
             // combo away and back again so that the newly updated row is filtered again. If that
