@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
@@ -202,7 +201,7 @@ namespace DeviceListForm
                     // ProgressedNumber / ProgressNumber gives a whole part, which is the number of
                     // completed passes, and a fraction, which is the progress through the current
                     // pass. For example, 250 of 100 gives 2.5.
-                    decimal dStep = (decimal)pEraseUnit.ProgressedNumber / (decimal)pEraseUnit.ProgressNumber;
+                    decimal dStep = (decimal)pEraseUnit.ProgressedNumber / pEraseUnit.ProgressNumber;
                     ulong nStep = (ulong)dStep;
                     // A nonzero remainder means a pass has started but not finished, so the step
                     // shown is one more than the completed count. With 250 of 100 the step is 3.
@@ -448,7 +447,7 @@ namespace DeviceListForm
 
             // A row is visible only when all five criteria match. A null cell never matches a
             // specific choice.
-            foreach (DataGridViewRow row in (IEnumerable)this.dataGridViewDevice.Rows)
+            foreach (DataGridViewRow row in this.dataGridViewDevice.Rows)
             {
                 bool blEqMachine = blMachine, blEqChannel = blChannel,
                     blEqType = blType, blEqMode = blMode, blEqResult = blResult;
