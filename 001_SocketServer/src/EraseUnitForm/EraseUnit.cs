@@ -1435,15 +1435,15 @@ namespace EraseUnitForm
         {
             e.DrawBackground();
             e.DrawBorder();
-            using (StringFormat format1 = new StringFormat())
+            using (StringFormat format = new StringFormat())
             {
-                format1.Alignment = StringAlignment.Near;
-                format1.LineAlignment = StringAlignment.Near;
-                format1.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.None;
-                format1.FormatFlags = StringFormatFlags.NoWrap;
-                using (Font font1 = new Font("Courier New", 16, FontStyle.Bold))
+                format.Alignment = StringAlignment.Near;
+                format.LineAlignment = StringAlignment.Near;
+                format.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.None;
+                format.FormatFlags = StringFormatFlags.NoWrap;
+                using (Font font = new Font("Courier New", 16, FontStyle.Bold))
                 {
-                    e.Graphics.DrawString(e.ToolTipText, font1, Brushes.Blue, e.Bounds, format1);
+                    e.Graphics.DrawString(e.ToolTipText, font, Brushes.Blue, e.Bounds, format);
                 }
             }
         }
