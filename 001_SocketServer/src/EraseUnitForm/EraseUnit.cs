@@ -87,13 +87,13 @@ namespace EraseUnitForm
             {
                 // Lock-free subscribe. If another thread changed the field between the read and
                 // the swap, the loop retries with the newer list.
-                GetDeviceInfoBegin info = this.m_GetDeviceInfoBegin;
+                GetDeviceInfoBegin current = this.m_GetDeviceInfoBegin;
                 while (true)
                 {
-                    GetDeviceInfoBegin a = info;
-                    GetDeviceInfoBegin handler = (GetDeviceInfoBegin) Delegate.Combine(a, value);
-                    info = Interlocked.CompareExchange<GetDeviceInfoBegin>(ref this.m_GetDeviceInfoBegin, handler, a);
-                    if (ReferenceEquals(info, a))
+                    GetDeviceInfoBegin snapshot = current;
+                    GetDeviceInfoBegin handler = (GetDeviceInfoBegin) Delegate.Combine(snapshot, value);
+                    current = Interlocked.CompareExchange<GetDeviceInfoBegin>(ref this.m_GetDeviceInfoBegin, handler, snapshot);
+                    if (ReferenceEquals(current, snapshot))
                     {
                         return;
                     }
@@ -103,13 +103,13 @@ namespace EraseUnitForm
             {
                 // Lock-free unsubscribe. The swap is retried until no other thread changed the
                 // list in between.
-                GetDeviceInfoBegin info = this.m_GetDeviceInfoBegin;
+                GetDeviceInfoBegin current = this.m_GetDeviceInfoBegin;
                 while (true)
                 {
-                    GetDeviceInfoBegin source = info;
-                    GetDeviceInfoBegin handler = (GetDeviceInfoBegin) Delegate.Remove(source, value);
-                    info = Interlocked.CompareExchange<GetDeviceInfoBegin>(ref this.m_GetDeviceInfoBegin, handler, source);
-                    if (ReferenceEquals(info, source))
+                    GetDeviceInfoBegin snapshot = current;
+                    GetDeviceInfoBegin handler = (GetDeviceInfoBegin) Delegate.Remove(snapshot, value);
+                    current = Interlocked.CompareExchange<GetDeviceInfoBegin>(ref this.m_GetDeviceInfoBegin, handler, snapshot);
+                    if (ReferenceEquals(current, snapshot))
                     {
                         return;
                     }
@@ -122,13 +122,13 @@ namespace EraseUnitForm
             add
             {
                 // Same compare-and-swap retry as OnGetDeviceInfoBegin.
-                ExcuteBegin excuteBegin = this.m_ExcuteBegin;
+                ExcuteBegin current = this.m_ExcuteBegin;
                 while (true)
                 {
-                    ExcuteBegin a = excuteBegin;
-                    ExcuteBegin handler = (ExcuteBegin) Delegate.Combine(a, value);
-                    excuteBegin = Interlocked.CompareExchange<ExcuteBegin>(ref this.m_ExcuteBegin, handler, a);
-                    if (ReferenceEquals(excuteBegin, a))
+                    ExcuteBegin snapshot = current;
+                    ExcuteBegin handler = (ExcuteBegin) Delegate.Combine(snapshot, value);
+                    current = Interlocked.CompareExchange<ExcuteBegin>(ref this.m_ExcuteBegin, handler, snapshot);
+                    if (ReferenceEquals(current, snapshot))
                     {
                         return;
                     }
@@ -136,13 +136,13 @@ namespace EraseUnitForm
             }
             remove
             {
-                ExcuteBegin excuteBegin = this.m_ExcuteBegin;
+                ExcuteBegin current = this.m_ExcuteBegin;
                 while (true)
                 {
-                    ExcuteBegin source = excuteBegin;
-                    ExcuteBegin handler = (ExcuteBegin) Delegate.Remove(source, value);
-                    excuteBegin = Interlocked.CompareExchange<ExcuteBegin>(ref this.m_ExcuteBegin, handler, source);
-                    if (ReferenceEquals(excuteBegin, source))
+                    ExcuteBegin snapshot = current;
+                    ExcuteBegin handler = (ExcuteBegin) Delegate.Remove(snapshot, value);
+                    current = Interlocked.CompareExchange<ExcuteBegin>(ref this.m_ExcuteBegin, handler, snapshot);
+                    if (ReferenceEquals(current, snapshot))
                     {
                         return;
                     }
@@ -155,13 +155,13 @@ namespace EraseUnitForm
             add
             {
                 // Same compare-and-swap retry as OnGetDeviceInfoBegin.
-                StopBegin begin = this.m_StopBegin;
+                StopBegin current = this.m_StopBegin;
                 while (true)
                 {
-                    StopBegin a = begin;
-                    StopBegin handler = (StopBegin) Delegate.Combine(a, value);
-                    begin = Interlocked.CompareExchange<StopBegin>(ref this.m_StopBegin, handler, a);
-                    if (ReferenceEquals(begin, a))
+                    StopBegin snapshot = current;
+                    StopBegin handler = (StopBegin) Delegate.Combine(snapshot, value);
+                    current = Interlocked.CompareExchange<StopBegin>(ref this.m_StopBegin, handler, snapshot);
+                    if (ReferenceEquals(current, snapshot))
                     {
                         return;
                     }
@@ -169,13 +169,13 @@ namespace EraseUnitForm
             }
             remove
             {
-                StopBegin begin = this.m_StopBegin;
+                StopBegin current = this.m_StopBegin;
                 while (true)
                 {
-                    StopBegin source = begin;
-                    StopBegin handler = (StopBegin) Delegate.Remove(source, value);
-                    begin = Interlocked.CompareExchange<StopBegin>(ref this.m_StopBegin, handler, source);
-                    if (ReferenceEquals(begin, source))
+                    StopBegin snapshot = current;
+                    StopBegin handler = (StopBegin) Delegate.Remove(snapshot, value);
+                    current = Interlocked.CompareExchange<StopBegin>(ref this.m_StopBegin, handler, snapshot);
+                    if (ReferenceEquals(current, snapshot))
                     {
                         return;
                     }
@@ -188,13 +188,13 @@ namespace EraseUnitForm
             add
             {
                 // Same compare-and-swap retry as OnGetDeviceInfoBegin.
-                ClearBegin begin = this.m_ClearBegin;
+                ClearBegin current = this.m_ClearBegin;
                 while (true)
                 {
-                    ClearBegin a = begin;
-                    ClearBegin handler = (ClearBegin) Delegate.Combine(a, value);
-                    begin = Interlocked.CompareExchange<ClearBegin>(ref this.m_ClearBegin, handler, a);
-                    if (ReferenceEquals(begin, a))
+                    ClearBegin snapshot = current;
+                    ClearBegin handler = (ClearBegin) Delegate.Combine(snapshot, value);
+                    current = Interlocked.CompareExchange<ClearBegin>(ref this.m_ClearBegin, handler, snapshot);
+                    if (ReferenceEquals(current, snapshot))
                     {
                         return;
                     }
@@ -202,13 +202,13 @@ namespace EraseUnitForm
             }
             remove
             {
-                ClearBegin begin = this.m_ClearBegin;
+                ClearBegin current = this.m_ClearBegin;
                 while (true)
                 {
-                    ClearBegin source = begin;
-                    ClearBegin handler = (ClearBegin) Delegate.Remove(source, value);
-                    begin = Interlocked.CompareExchange<ClearBegin>(ref this.m_ClearBegin, handler, source);
-                    if (ReferenceEquals(begin, source))
+                    ClearBegin snapshot = current;
+                    ClearBegin handler = (ClearBegin) Delegate.Remove(snapshot, value);
+                    current = Interlocked.CompareExchange<ClearBegin>(ref this.m_ClearBegin, handler, snapshot);
+                    if (ReferenceEquals(current, snapshot))
                     {
                         return;
                     }
