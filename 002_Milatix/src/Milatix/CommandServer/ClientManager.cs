@@ -179,7 +179,7 @@ namespace Milatix.CommandServer
             TSOCKET_COMMAND_HEARD_INF cmdHead;
             TSOCKET_COMMAND_HEARD_INF cmdHead1;
             bool bFind = false;
-            string check2145;
+            string sCheckText;
             string sRecText = "IMCR;CLIENT_ID_PLACEHOLDER;CLIENT_KEY_PLACEHOLDER;CLIENT_TOKEN_PLACEHOLDER"; ;
             byte[] bytes = null;
             byte[] bytesData = new Byte[socket.ReceiveBufferSize];
@@ -488,8 +488,8 @@ namespace Milatix.CommandServer
                         if (nRecBytes == sRecText.Length)
                         {
                             bFind = false;
-                            check2145 = System.Text.Encoding.ASCII.GetString(bytes, 0, sRecText.Length);
-                            if (string.Compare(check2145, sRecText) == 0)
+                            sCheckText = System.Text.Encoding.ASCII.GetString(bytes, 0, sRecText.Length);
+                            if (string.Compare(sCheckText, sRecText) == 0)
                             {
                                 nCommandType = 0;
                                 strMessage = "Server Checked";
@@ -504,8 +504,8 @@ namespace Milatix.CommandServer
                             {
                                 if (nRecBytes - nOffset >= sRecText.Length)
                                 {
-                                    check2145 = System.Text.Encoding.ASCII.GetString(bytes, nOffset, sRecText.Length);
-                                    if (string.Compare(check2145, sRecText) == 0)
+                                    sCheckText = System.Text.Encoding.ASCII.GetString(bytes, nOffset, sRecText.Length);
+                                    if (string.Compare(sCheckText, sRecText) == 0)
                                     {
                                         nCommandType = 0;
                                         strMessage = "Server Checked";
