@@ -188,7 +188,7 @@ namespace Milatix.CommandServer
             int nOffset = 0;
             int nRecBytes = 0;
             string strMessage = "";
-            nint pWork = IntPtr.Zero;
+            IntPtr pWork = IntPtr.Zero;
             CommandType nsCmdType = CommandType.NoUsed;
             string sMessage;
             int Err = 0;
@@ -633,7 +633,7 @@ namespace Milatix.CommandServer
             msg_header.Length = (uint)Len_TECB_COMMAND_SYSTEMTIME;
             msg_header.Type = 0x1050;
 
-            nint dataPtr = Marshal.AllocHGlobal(Len_TECB_MESSAGE_HEARD_INF);
+            IntPtr dataPtr = Marshal.AllocHGlobal(Len_TECB_MESSAGE_HEARD_INF);
             Marshal.StructureToPtr(msg_header, dataPtr, true);
             Marshal.Copy(dataPtr, bytes, 0, Len_TECB_MESSAGE_HEARD_INF);
             Marshal.FreeHGlobal(dataPtr);
@@ -656,7 +656,7 @@ namespace Milatix.CommandServer
             try
             {
                 semaphor.WaitOne();
-                nint dataPtr;
+                IntPtr dataPtr;
                 bool result = false;
                 int nDatasize = 0;
                 byte[] bytes = null;
