@@ -1012,11 +1012,11 @@ namespace Milatix.CommandServer
         /// <returns>Converted Endian Value</returns>
         public uint swapEndianness(uint x)
         {
-            return (uint)(
-            (((uint)x & 0x000000ff) << 24) +
-            (((uint)x & 0x0000ff00) << 8) +
-            (((uint)x & 0x00ff0000) >> 8) +
-            (((uint)x & 0xff000000) >> 24)
+            return (
+            ((x & 0x000000ff) << 24) +
+            ((x & 0x0000ff00) << 8) +
+            ((x & 0x00ff0000) >> 8) +
+            ((x & 0xff000000) >> 24)
             );
         }
 
