@@ -254,19 +254,19 @@ namespace Milatix.CommandServer
                                 {
                                     nOffset += Len_TSOCKET_COMMAND_HEARD_INF;
                                     if (!WithinBuffer(bytes, nOffset, Len_TSOCKET_MESSAGE_STRING_HEARD_INF)) { bTruncated = true; break; }
-                                    TSOCKET_MESSAGE_STRING_HEARD_INF m_cmdMessage = (TSOCKET_MESSAGE_STRING_HEARD_INF)Marshal.PtrToStructure(Marshal.UnsafeAddrOfPinnedArrayElement(bytes, nOffset), typeof(TSOCKET_MESSAGE_STRING_HEARD_INF));
-                                    if (!WithinBuffer(bytes, nOffset + Len_TSOCKET_MESSAGE_STRING_HEARD_INF, m_cmdMessage.Length)) { bTruncated = true; break; }
+                                    TSOCKET_MESSAGE_STRING_HEARD_INF cmdMessage = (TSOCKET_MESSAGE_STRING_HEARD_INF)Marshal.PtrToStructure(Marshal.UnsafeAddrOfPinnedArrayElement(bytes, nOffset), typeof(TSOCKET_MESSAGE_STRING_HEARD_INF));
+                                    if (!WithinBuffer(bytes, nOffset + Len_TSOCKET_MESSAGE_STRING_HEARD_INF, cmdMessage.Length)) { bTruncated = true; break; }
                                     nOffset = nOffset + Len_TSOCKET_MESSAGE_STRING_HEARD_INF;
-                                    if (m_cmdMessage.Type == 0)
+                                    if (cmdMessage.Type == 0)
                                     {
-                                        if (m_cmdMessage.Length > 0)
+                                        if (cmdMessage.Length > 0)
                                         {
-                                            sMessage = Encoding.Default.GetString(bytes, nOffset, (int)m_cmdMessage.Length);
+                                            sMessage = Encoding.Default.GetString(bytes, nOffset, (int)cmdMessage.Length);
                                             if(sMessage[0] != '\0') strMessage += sMessage;
                                         }
                                         nCommandType = 0;
                                     }
-                                    nOffset = nOffset + m_cmdMessage.Length;
+                                    nOffset = nOffset + cmdMessage.Length;
 
                                     if (strMessage.Length > 1024)
                                     {
