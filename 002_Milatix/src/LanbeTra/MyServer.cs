@@ -318,13 +318,13 @@ namespace LanbeTra
             mngr.SendCommand(cmd); //Send IMCR to ECB
             System.Threading.Thread.Sleep(500);
 
-            Command cmd1 = new Command(CommandType.PCSetDateTime, mngr.IP);
+            Command cmdDateTime = new Command(CommandType.PCSetDateTime, mngr.IP);
 
-            cmd1.MetaData = "";
-            cmd1.SenderIP = Server_IPAddress;
-            cmd1.SenderName = "Server";
+            cmdDateTime.MetaData = "";
+            cmdDateTime.SenderIP = Server_IPAddress;
+            cmdDateTime.SenderName = "Server";
 
-            mngr.SendCommand(cmd1); //Send Date and Time to ECB
+            mngr.SendCommand(cmdDateTime); //Send Date and Time to ECB
         }
 
         public void DisconnectServer()
