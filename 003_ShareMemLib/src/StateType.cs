@@ -18,7 +18,7 @@ namespace ShareMemLib
         Null = Empty,            // 無狀態
         NO_CONNECTION = Offine,  // 未連線 (清除後)
         Invalid = NotValid,      // 從板無效
-        Completed = Stop,        // 完成 (Form1 以 244 結束工作)
+        Completed = Stop,        // 完成 (Form1 以此結束工作)
         Ready = 0xF6,            // 就緒
         Busy = 0xF7,             // 執行中
         NoProcess = 0xF8,        // 未執行

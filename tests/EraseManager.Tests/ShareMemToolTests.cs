@@ -35,7 +35,7 @@ namespace EraseManager.Tests
             MachineInfo back = Read(index);
             Assert.Equal("UHA15", back.modelName);
             Assert.Equal(UsedType.Testing, back.usedFlag);
-            Assert.Equal(244, (int)back.mediaInfo[5].state);
+            Assert.Equal(StateType.Completed, back.mediaInfo[5].state);
             Assert.Equal("WD-WCAYU1234567", back.mediaInfo[5].Serial);
 
             Assert.Equal(0, tool.MachineInfo[index].ClearMachine(ShareMemType.dbNull_2));
