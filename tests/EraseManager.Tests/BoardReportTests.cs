@@ -68,7 +68,7 @@ namespace EraseManager.Tests
                 Send(BoardFrames.Status(slot, 2, 2, 1000000, 500000));
             }
             EraseUnitForm.EraseUnit[] units = MainWindowTests.Field<EraseUnitForm.EraseUnit[]>(form, "pEraseUnits");
-            for (DateTime end = DateTime.Now.AddSeconds(2.5); DateTime.Now < end; Thread.Sleep(20)) Application.DoEvents();
+            Pump(() => units[1].ProgressedNumber > 500000);
             Assert.InRange(units[1].ProgressedNumber, 500001UL, 500010UL);   // a tick counts one second
             Send(BoardFrames.Status(1, 6, 2, 1000000, 1000000));   // 6 is shown as Pass, 5 as Fail
             Send(BoardFrames.Status(2, 5, 2, 1000000, 600000));
