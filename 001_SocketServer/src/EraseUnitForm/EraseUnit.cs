@@ -1934,7 +1934,6 @@ namespace EraseUnitForm
             bool running = true;
             while (running)
             {
-                Application.DoEvents();
                 if (this.m_PowerOn)
                 {
                     // Called from the worker thread. The Update helpers marshal each control

@@ -2812,7 +2812,6 @@ namespace LogInfoFormControls
             {
                 for (int i = 0; i < size; i++)
                 {
-                    Application.DoEvents();
                     sText = lines[i];
                     int AS_Index = sText.IndexOf("AS(");
                     int AT_Index = sText.IndexOf("AT(");
